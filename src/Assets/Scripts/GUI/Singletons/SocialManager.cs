@@ -1,0 +1,80 @@
+using Parse;
+using System;
+using UnityEngine.SocialPlatforms;
+using Stores;
+
+
+using Stores.Utils;
+using UnityEngine;
+
+
+
+using UnityEngine.SocialPlatforms.GameCenter;
+
+public class SocialManager : Singleton<SocialManager>
+{
+		bool signedId;
+		
+		public static string LEADERBOARD_ID = "LEADERBOARD_ID_PLACEHOLDER";
+		public static string FIRST_CATCH = "FIRST_CATCH_ACHIEVEMENT_ID_PLACEHOLDER";
+		public static string ALL_STARS = "ALL_STARS_ACHIEVEMENT_ID_PLACEHOLDER";
+		
+		protected SocialManager()
+		{
+		}
+		
+		// Use this for initialization
+		void Start()
+		{
+		                                                                       
+		}
+		
+		// Update is called once per frame
+		void Update()
+		{
+		
+		}
+		
+		public void Initialize()
+		{
+		}
+		
+		private void ReportAchievement(string achievement, int amount)
+		{
+		}
+		
+		public void ReportScore(float score)
+		{	
+		}
+		
+		public void ReportAllStarsAchievement()
+		{
+		}
+		
+		public void ReportFirstCatchAchievement()
+		{
+		}
+		
+		public void ShowTodayLeaderboard(string leaderboardId)
+		{
+				ShowLeaderboard (leaderboardId, TimeScope.Today);
+		}
+		
+		public void ShowWeekLeaderboard(string leaderboardId)
+		{
+				ShowLeaderboard (leaderboardId, TimeScope.Week);
+		}
+		
+		public void ShowLifetimeLeaderboard(string leaderboardId)
+		{
+				ShowLeaderboard (leaderboardId, TimeScope.AllTime);
+		}
+		
+		private void ShowLeaderboard(string leaderboardId, TimeScope scope)
+		{
+		}
+		
+		public void Authenticate(System.Action<bool> callback = null)
+		{
+		}
+}
