@@ -21,8 +21,6 @@ namespace UnityEngine
 
         public static string loadedLevelName { get { return EngineHost.ActiveScene; } }
 
-        public static int loadedLevel { get { return EngineHost.ActiveSceneIndex; } }
-
         public static void LoadLevel(string name) { EngineHost.RequestScene(name); }
 
         public static void OpenURL(string url)
@@ -30,8 +28,6 @@ namespace UnityEngine
             EngineHost.OpenedUrls.Add(url);
             Debug.Log("OpenURL: " + url);
         }
-
-        public static void Quit() { EngineHost.Quit(); }
     }
 
     public static class Debug
@@ -52,7 +48,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get { return EngineHost.unscaledDeltaTime; } }
         public static float unscaledTime { get { return EngineHost.unscaledTime; } }
         public static float realtimeSinceStartup { get { return EngineHost.unscaledTime; } }
-        public static float fixedDeltaTime { get { return EngineHost.FrameTime; } }
         public static int frameCount { get { return EngineHost.frameCount; } }
 
         public static float timeScale

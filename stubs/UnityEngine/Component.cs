@@ -59,8 +59,6 @@ namespace UnityEngine
                 EngineHost.EnabledChanged(this);
             }
         }
-
-        public bool isActiveAndEnabled { get { return enabledField && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -95,8 +93,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, c => c.root == routine); }
 
         public void StopCoroutine(Coroutine routine) { EngineHost.StopCoroutines(this, c => c == routine); }
-
-        public void StopAllCoroutines() { EngineHost.StopCoroutines(this, c => true); }
 
         public static void print(object message) { Debug.Log(message); }
     }

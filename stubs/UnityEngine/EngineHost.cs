@@ -455,16 +455,21 @@ namespace UnityEngine
                     object result = Invoke(mb, start, null);
                     if (result is IEnumerator routine) StartCoroutine(mb, routine, "Start");
                 }
-                FrameSteps?.Invoke(deltaTime);
+                Physics.Step(deltaTime);
                 foreach (MonoBehaviour mb in behaviours.ToArray())
                     if (Ready(mb) && mb.started) Call(mb, "Update", null);
                 RunInvokes();
                 RunCoroutines();
+                Animator.Step(deltaTime);
                 foreach (MonoBehaviour mb in behaviours.ToArray())
                     if (Ready(mb) && mb.started) Call(mb, "LateUpdate", null);
                 FlushDestroy();
             }
-            finally { inFrame = false; }
+            finally
+            {
+                inFrame = false;
+                Input.EndFrame();
+            }
             if (pendingScene != null)
             {
                 string name = pendingScene;
@@ -473,14 +478,22 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Other parts of the stand-in that step with the frame (physics, animation, input).</summary>
-        internal static event Action<float> FrameSteps;
-
         /// <summary>Runs frames for the given seconds of unscaled time.</summary>
         public static void Run(float seconds)
         {
             int frames = (int)Math.Round(seconds / FrameTime);
             for (int i = 0; i < frames; i++) Frame();
+        }
+
+        // ---- input: one finger on the screen ------------------------------------------------------------
+
+        public static void Touch(float x, float y) { Input.Set(new Vector2(x, y), TouchPhase.Began); }
+
+        public static void Drag(float x, float y) { Input.Set(new Vector2(x, y), TouchPhase.Moved); }
+
+        public static void Lift()
+        {
+            if (Input.touchCount > 0) Input.Set(Input.GetTouch(0).position, TouchPhase.Ended);
         }
 
         /// <summary>Quitting: OnApplicationQuit is sent and the PlayerPrefs are written, as Unity does.</summary>
@@ -513,10 +526,13 @@ namespace UnityEngine
             DataPath = dataPath;
             PlayerPrefs.Unload();
             Random.InitState(0);
-            ResetHooks?.Invoke();
+            Physics.Reset();
+            Input.Reset();
+            Handheld.vibrations = 0;
+            Social.Reset();
+            global::Everyplay.Reset();
+            Purchasing.UnityPurchasing.PayPurchases(false);
+            Advertisements.Advertisement.MakeVideoAvailable(false);
         }
-
-        /// <summary>Other parts of the stand-in that keep state of their own.</summary>
-        internal static event Action ResetHooks;
     }
 }

@@ -202,16 +202,6 @@ namespace UnityEngine
                 if (go.tag == tag && go.activeInHierarchy) return go;
             return null;
         }
-
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var found = new List<GameObject>();
-            foreach (GameObject go in EngineHost.LiveObjects())
-                if (go.tag == tag && go.activeInHierarchy) found.Add(go);
-            return found.ToArray();
-        }
     }
 
     public enum SendMessageOptions

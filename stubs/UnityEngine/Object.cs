@@ -16,8 +16,6 @@ namespace UnityEngine
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
 
-        public int GetInstanceID() { return RuntimeHelpers.GetHashCode(this); }
-
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
         public static implicit operator bool(Object o) { return !IsNull(o); }
@@ -124,7 +122,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), false))
-                        && !f.IsNotSerialized && !f.IsInitOnly && !f.IsLiteral;
+                        && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && !f.IsLiteral;
                     if (!serialized) continue;
                     f.SetValue(to, MapValue(f.GetValue(from), map));
                 }
@@ -161,12 +159,6 @@ namespace UnityEngine
         {
             if (IsNull(obj)) return;
             EngineHost.ScheduleDestroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj)) return;
-            EngineHost.DestroyNow(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)

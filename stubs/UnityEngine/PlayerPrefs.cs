@@ -43,12 +43,6 @@ namespace UnityEngine
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { string v; return Values.strings.TryGetValue(key, out v) ? v : defaultValue; }
 
-        public static bool HasKey(string key)
-        {
-            Store s = Values;
-            return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key);
-        }
-
         public static void SetInt(string key, int value) { DeleteKey(key); Values.ints[key] = value; }
         public static void SetFloat(string key, float value) { DeleteKey(key); Values.floats[key] = value; }
         public static void SetString(string key, string value) { DeleteKey(key); Values.strings[key] = value; }
