@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
-using Stores;
 
 public class ScriptUIAnimationsSingleton : Singleton<ScriptUIAnimationsSingleton>
 {   

@@ -72,8 +72,8 @@ public class SonarButtonComponent : MonoBehaviour
 			}
 			sonarCounter.fillAmount = (elapsedTime - acumulateElapsedTime) / sonarMaxCapacity;
 			sonarCounter.color = grandient.Evaluate(1f - sonarCounter.fillAmount);
-			secondsComponent -= Time.realDeltaTime;
-			acumulateElapsedTime += Time.realDeltaTime;
+			secondsComponent -= Time.unscaledDeltaTime;
+			acumulateElapsedTime += Time.unscaledDeltaTime;
 			clockSound.pitch = 1.2f + sonarCounter.fillAmount;
 			if (secondsComponent <= 0f)
 			{

@@ -646,7 +646,7 @@ public class CastingVisualSetUp : AbstractMGVisualSetUp
 		movingToLeftLimit = false;
 		movingToRightLimit = false;
 		AudioManager.Instance.StopAudioReel3();
-		if (nextState == LevelController2.GameStep.Fishing)
+		if (nextState == LevelController2.GameStep.Casting)
 		{
 			CameraWater.Instance.SetOverWater();
 			AudioManager.Instance.StopUnderWaterAmbient();

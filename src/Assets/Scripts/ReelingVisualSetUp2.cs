@@ -332,7 +332,7 @@ public class ReelingVisualSetUp2 : AbstractMGVisualSetUp
     void HandleonFishStillEvent()
     {
         AudioManager.Instance.PlayRandomFishFx();
-        if (Params.fishState == ReelingParameters.ReelingFishState.Resting)
+        if (Params.fishState == ReelingParameters.ReelingFishState.Normal)
             fishAnimator.SetTrigger("ReelingFight2");
         else if (Params.fishState == ReelingParameters.ReelingFishState.Pushing)
         {
@@ -402,7 +402,7 @@ public class ReelingVisualSetUp2 : AbstractMGVisualSetUp
     }
     void HandleonChangeFishStateEvent()
     {
-        if (Params.fishState == ReelingParameters.ReelingFishState.Resting)
+        if (Params.fishState == ReelingParameters.ReelingFishState.Normal)
         {
             ParticleManager.Instance.StopParticle("Particletwowaves");
             fishAnimator.speed = 1;

@@ -134,3 +134,14 @@ public class AnalyticsManager : Singleton<AnalyticsManager>
 		Debug.Log("Analytics: " + eventName + " " + string.Join(" ", Array.ConvertAll(values, v => Convert.ToString(v))));
 	}
 }
+
+/// <summary>
+/// The first-time-user steps tracked by number
+/// </summary>
+public enum FTUE_STEP
+{
+	PRESSED_PLAY_TUTORIAL = 1,
+	DISABLED_START_TUTORIAL = 2,
+	PRESSED_5IN1_BUTTON = 4,
+	PRESSED_PLAY_BUTTON = 5
+}

@@ -58,8 +58,8 @@ public class EndingController : AbstractMGController {
 
         if (this.endingParameters.selectedFish != null) {
 
-            if (this.endingParameters.selectedFish.sizeRange != BasicFish.SizeRange._huge || this.endingParameters.selectedFish.weightCategory == BasicFish.WeightCategory._1) {
-                if (this.endingParameters.selectedFish.sizeRange == BasicFish.SizeRange._1) {
+            if (this.endingParameters.selectedFish.sizeRange != BasicFish.SizeRange._huge || this.endingParameters.selectedFish.weightCategory == BasicFish.WeightCategory._young) {
+                if (this.endingParameters.selectedFish.sizeRange == BasicFish.SizeRange._medium) {
                     this.endingParameters.selectedFish.myTransform.localScale = Utils.getVector3XYZ(2.4f);
                 }
                 else {

@@ -57,7 +57,7 @@ public class EndingMiniGame : AbstractMiniGame
     {
         base.ReceiveData(from, references);
 
-        if (from == LevelController2.GameStep.Idle)
+        if (from == LevelController2.GameStep.Casting)
         {
             this.Parameters.castingBonus = references.bonus;
         }

@@ -11,6 +11,8 @@ public class SingletonUserData : Singleton<SingletonUserData>
 	public const int MAXLIVES = 10;
 	public const float secondsToRefillLife = 60 * 10;
 
+	public const int refillLivesPrice = 5;
+
 	private const int defaultFreeMoney = 500;
 	private const int defaultPremiumMoney = 5;
 	private const string refillDateFormat = "HHmmss ddMMyyyy";
@@ -195,6 +197,38 @@ public class SingletonUserData : Singleton<SingletonUserData>
 	public void refillLives()
 	{
 		currentLives = MAXLIVES;
+	}
+
+	/// <summary>
+	/// Offers to refill the lives for gold, in the confirm popup of the top bar
+	/// </summary>
+	public void showAlertNotEnoughLives()
+	{
+		string text = string.Format(Localization.instance.Get("NotEnoughLives"), refillLivesPrice);
+		WhiteBarAlert().showAlertConfirmComponent(ConfirmComponent.Type.Confirm, text);
+	}
+
+	/// <summary>
+	/// The answer to the refill offer: yes refills the lives when there is gold enough
+	/// </summary>
+	public void HandleAlertDismissedFill(string buttonName)
+	{
+		if (buttonName != "confirmButtonYes")
+			return;
+
+		if (currentPremiumMoney < refillLivesPrice)
+		{
+			WhiteBarAlert().showAlertConfirmComponent(ConfirmComponent.Type.Inform, Localization.instance.Get("NotEnoughGold"));
+			return;
+		}
+
+		addPremiumMoney(-refillLivesPrice, "Refill lives");
+		refillLives();
+	}
+
+	private ConfirmComponent WhiteBarAlert()
+	{
+		return Singleton<ScriptUIAnimationsSingleton>.Instance.mainWhiteBar.GetComponent<RedBarParentManager>().componentAlert;
 	}
 
 	/// <summary>

@@ -1,10 +1,7 @@
-using Parse;
 using System;
 using UnityEngine.SocialPlatforms;
-using Stores;
 
 
-using Stores.Utils;
 using UnityEngine;
 
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Metrics;
 
 public class CastingMiniGame : AbstractMiniGame {
 

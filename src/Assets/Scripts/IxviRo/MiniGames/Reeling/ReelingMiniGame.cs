@@ -63,7 +63,7 @@ public class ReelingMiniGame : AbstractMiniGame {
 			VisualSetUp.SetValues(references.fish, references.lineStart, references.lineEnd);
 		}
 
-		if ( from == LevelController2.GameStep.Intro ) {
+		if ( from == LevelController2.GameStep.Casting ) {
 			Controller.SetValues(references.launchedDistance);
 		}
 	}

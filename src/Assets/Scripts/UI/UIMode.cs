@@ -1,0 +1,6 @@
+/// <summary>
+/// A mode of the game's interface (UIController.ChangeMode); the code names none
+/// </summary>
+public enum UIMode
+{
+}
