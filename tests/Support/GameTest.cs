@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -7,23 +8,23 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts the game afresh on its own saved-data folder; Restart quits (saving, as Unity does) and
-/// starts again on the same folder.
+/// Each test starts the game afresh, through the start's own set-up, on its own saved-data folder. Restart
+/// quits (saving, as Unity does) and starts again on the same folder. Play sends the player's commands.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
     protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "fishing-tests", Guid.NewGuid().ToString("N"));
+    protected readonly List<string> Log = new List<string>();
 
     protected GameTest()
     {
-        Directory.CreateDirectory(DataPath);
         Start();
     }
 
     protected void Start()
     {
-        EngineHost.LogSink = null;
-        EngineHost.Reset(DataPath);
+        Host.Game.Start(DataPath, "Tester");
+        EngineHost.LogSink = Log.Add;
         // A new start of the program: every Singleton<T> forgets its instance and its quitting flag.
         foreach (Type type in typeof(MissionManager).Assembly.GetTypes())
         {
@@ -40,9 +41,30 @@ public abstract class GameTest : IDisposable
         Start();
     }
 
+    /// <summary>Loads a scene as the start does.</summary>
+    protected void Load(string scene)
+    {
+        Host.Game.Load(scene);
+    }
+
+    /// <summary>Sends the commands a player types; returns what the start printed for them.</summary>
+    protected string Play(params string[] commands)
+    {
+        var output = new StringWriter();
+        var host = new Host.Commands(output);
+        foreach (string command in commands) host.Run(command);
+        return output.ToString();
+    }
+
+    /// <summary>The texts the interface shows.</summary>
+    protected List<string> Shown()
+    {
+        return Host.Display.Labels();
+    }
+
     public void Dispose()
     {
         EngineHost.Reset(DataPath);
-        Directory.Delete(DataPath, true);
+        if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
     }
 }
