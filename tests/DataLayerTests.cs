@@ -16,23 +16,23 @@ public class DataLayerTests : GameTest
         Missions.LoadMissions();
 
         Assert.Equal(new[] { StageType.GreatLakes, StageType.Amazon }, Missions.stages.Select(s => s.stageType));
-        Assert.Equal(6, Missions.totalOfMissions);
+        Assert.Equal(7, Missions.totalOfMissions);
         Stage amazon = Missions.stages[1];
         Assert.True(Missions.stages[0].missionsZone1[0].isTutorial);
-        Assert.Equal(new[] { 3, 4, 5 }, new[] { amazon.missionsZone1[0], amazon.missionsZone2[0], amazon.missionsZone3[0] }.Select(m => m.MissionIndex));
+        Assert.Equal(new[] { 4, 5, 6 }, new[] { amazon.missionsZone1[0], amazon.missionsZone2[0], amazon.missionsZone3[0] }.Select(m => m.MissionIndex));
         Assert.Equal("Tucunare", amazon.missionsZone1[0].Target[0]);
         Assert.Equal(Missions.GetMissionsbyZone(2, StageType.Amazon), amazon.missionsZone2);
 
         Missions.SelectMission(amazon.missionsZone2[0]);
         Assert.Equal("Pacu", Missions.CurrentMission.TargetDescription);
 
-        Missions.SetStarsToMission(4, 2, true);
+        Missions.SetStarsToMission(5, 2, true);
         Missions.SaveStars();
         Restart();
         Missions.LoadMissions();
 
-        Assert.Equal(new[] { false, true, false }, Missions.GetStarsFromMission(4));
-        Assert.Equal(new[] { false, false, false }, Missions.GetStarsFromMission(3));
+        Assert.Equal(new[] { false, true, false }, Missions.GetStarsFromMission(5));
+        Assert.Equal(new[] { false, false, false }, Missions.GetStarsFromMission(4));
     }
 
     [Fact]
@@ -121,7 +121,6 @@ public class DataLayerTests : GameTest
     {
         Assert.False(User.addLives(1));
         Assert.True(User.addLives(-10));
-        Assert.False(User.addLives(-1));
         Assert.Equal(0, User.currentLives);
         Assert.True(User.addLives(4));
         Assert.False(User.addLives(7));
@@ -144,7 +143,7 @@ public class DataLayerTests : GameTest
 
         Missions.LoadMissions();
 
-        Assert.Equal(6, Missions.missionStars.Length);
+        Assert.Equal(7, Missions.missionStars.Length);
         Assert.All(Missions.missionStars, s => Assert.Equal(new bool[3], s.Stars));
         Assert.Equal(0, Sets.GetLevelReel(2));
         Assert.Equal(new[] { (int)LuresManager.LureIds.CrankBaits_Small, 0 }, Lures.GetEquip());

@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The tutorial's message: the text of a step, and the buttons that the step lets through. Pressing one
-/// of them dismisses the message; the others are held back while it shows. A step with no buttons listed
-/// lets every button through.
+/// of them dismisses the message and does its job; the others are held back while it shows. A step with
+/// no buttons listed lets every button through.
 /// </summary>
 public class TutorialComponentMessage : MonoBehaviour
 {
@@ -28,8 +28,22 @@ public class TutorialComponentMessage : MonoBehaviour
 
 	public void manageButtonPressed(ClickEventReceiver.Events eventToDo, string eventParams, string buttonName)
 	{
-		if (IsAllowed(buttonName) || IsAllowed(eventParams))
-			Singleton<SingletonTutorialManager>.Instance.DismissTutorial(true);
+		if (!IsAllowed(buttonName) && !IsAllowed(eventParams))
+			return;
+
+		Singleton<SingletonTutorialManager>.Instance.DismissTutorial(true);
+		if (Singleton<SingletonTutorialManager>.Instance.showingTutorial)
+			return;
+
+		// The button the step pointed at does its job, as ButtonAction lets it in the game
+		foreach (ClickEventReceiver button in FindObjectsOfType<ClickEventReceiver>())
+		{
+			if (button.eventToDo == eventToDo && button.eventParams == eventParams && button.buttonName == buttonName)
+			{
+				button.SendMessage("OnClick");
+				return;
+			}
+		}
 	}
 
 	public bool allowedGOForStep(GameObject go)

@@ -4,7 +4,10 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-    /// <summary>The active object of that name (one with an enabled collider first, as only those take touches), or null.</summary>
+    /// <summary>
+    /// The active object of that name (one with an enabled collider first, as only those take touches; one whose
+    /// collider is disabled takes none), or null.
+    /// </summary>
     public static GameObject FindTarget(string name)
     {
         GameObject found = null;
@@ -13,7 +16,7 @@ public class UICamera : MonoBehaviour
             if (go.name != name || !go.activeInHierarchy) continue;
             Collider c = go.GetComponent<Collider>();
             if (c != null && c.enabled) return go;
-            if (found == null) found = go;
+            if (found == null && c == null) found = go;
         }
         return found;
     }

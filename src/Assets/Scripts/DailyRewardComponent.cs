@@ -35,7 +35,7 @@ public class DailyRewardComponent : MonoBehaviour
 			switch(indexToWin)
 			{
 			case 0:quantityWin=25;break;
-			case 2:quantityWin=50;break;
+			case 1:quantityWin=50;break;
 			case 3:quantityWin=100;break;
 			}
 			AnalyticsManager.Instance.TrackDailyReward(AnalyticsManager.TransactionReceivedProduct.VirtualFreemiumCurrency, quantityWin);

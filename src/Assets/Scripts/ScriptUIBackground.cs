@@ -28,6 +28,7 @@ public class ScriptUIBackground : MonoBehaviour {
        
 
         Singleton<ScriptUIAnimationsSingleton>.Instance.mainWhiteBar = WhiteBarParent;
+        Singleton<ScriptUIAnimationsSingleton>.Instance.backgroundWhiteSprite = WhiteBackground;
 
         Singleton<SingletonAlertsManager>.Instance.DestroyAlerts();
         Singleton<SingletonAlertsManager>.Instance.CreateTimerLives();

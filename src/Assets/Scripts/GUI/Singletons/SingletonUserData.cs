@@ -178,15 +178,20 @@ public class SingletonUserData : Singleton<SingletonUserData>
 			SaveInt("Lives", Mathf.Clamp(value, 0, MAXLIVES));
 			SaveRefillDate();
 			NotifyChange();
+			if (currentLives < MAXLIVES)
+				Singleton<SingletonAlertsManager>.Instance.CreateTimerLives();
 		}
 	}
 
 	/// <summary>
-	/// Adds (or spends, when negative) lives; false when the lives would go below 0 or above the maximum
+	/// Adds (or spends, when negative) lives; false when the lives would go below 0 (the player is offered
+	/// a refill) or above the maximum
 	/// </summary>
 	public bool addLives(int delta)
 	{
 		int lives = currentLives + delta;
+		if (lives < 0)
+			showAlertNotEnoughLives();
 		if (lives < 0 || lives > MAXLIVES)
 			return false;
 
@@ -308,7 +313,6 @@ public class SingletonUserData : Singleton<SingletonUserData>
 	/// </summary>
 	public void restoreFromDefaults()
 	{
-		starttiming = false;
 		PlayerPrefs.Save();
 		NotifyChange();
 	}

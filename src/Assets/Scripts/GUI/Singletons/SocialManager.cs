@@ -34,22 +34,27 @@ public class SocialManager : Singleton<SocialManager>
 		
 		public void Initialize()
 		{
+				Authenticate();
 		}
 		
 		private void ReportAchievement(string achievement, int amount)
 		{
+				Social.ReportProgress(achievement, amount, null);
 		}
 		
 		public void ReportScore(float score)
 		{	
+				Social.ReportScore((long)score, LEADERBOARD_ID, null);
 		}
 		
 		public void ReportAllStarsAchievement()
 		{
+				ReportAchievement(ALL_STARS, 100);
 		}
 		
 		public void ReportFirstCatchAchievement()
 		{
+				ReportAchievement(FIRST_CATCH, 100);
 		}
 		
 		public void ShowTodayLeaderboard(string leaderboardId)
@@ -69,9 +74,14 @@ public class SocialManager : Singleton<SocialManager>
 		
 		private void ShowLeaderboard(string leaderboardId, TimeScope scope)
 		{
+				GameCenterPlatform.ShowLeaderboardUI(leaderboardId, scope);
 		}
 		
 		public void Authenticate(System.Action<bool> callback = null)
 		{
+				Social.localUser.Authenticate(success => {
+						signedId = success;
+						if (callback != null) callback(success);
+				});
 		}
 }
