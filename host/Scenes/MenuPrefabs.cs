@@ -3,13 +3,16 @@ using UnityEngine;
 
 namespace Host
 {
-    /// <summary>The prefabs the menu loads from Resources and the "Fishes" bundle.</summary>
+    /// <summary>The prefabs the menu loads from Resources, the lure previews and the "Fishes" bundle.</summary>
     public static class MenuPrefabs
     {
         public static void Register()
         {
             EngineHost.BuildPrefab("Menu Prefabs/MissionScrollItem", MissionScrollItem);
             EngineHost.BuildPrefab("Menu Prefabs/Tutorial/TutorialMessage", TutorialMessage);
+            EngineHost.BuildPrefab("Menu Prefabs/Pictorial/FishPictorialPrefab", FishPictorial);
+            foreach (LuresManager.LureIds lure in Enum.GetValues(typeof(LuresManager.LureIds)))
+                EngineHost.BuildPrefab("Game Lures Prefabs/" + lure + "_HD", () => LurePreview(lure + "_HD"));
             foreach (string fish in new[] { "Largemouth Bass", "Walleye", "Northern Pike", "Tucunare", "Pacu", "Black Spot Piranha" })
                 Fish(fish);
         }
@@ -42,6 +45,31 @@ namespace Host
                 new TutorialComponentMessage.StepButtons { step = 3, buttons = new[] { "Ontario" } }
             };
             Kit.Fill(root);
+            return root;
+        }
+
+        // A box of the fish catalogue: the thumbnail (dark until caught), the name and the "new" stamp.
+        static GameObject FishPictorial()
+        {
+            GameObject root = Kit.Make("Fish");
+            root.AddComponent<BoxCollider>();
+            root.AddComponent<ClickEventReceiver>().eventToDo = ClickEventReceiver.Events.None;
+            var box = root.AddComponent<FishPictorialComponent>();
+            box.textureFish = root.AddComponent<UITexture>();
+            box.labelFishName = Kit.Label("FishName", root);
+            box.newFishStamp = Kit.Label("NewFish", root, "new").gameObject;
+            box.newFishStamp.SetActive(false);
+            Kit.Fill(root);
+            return root;
+        }
+
+        // The tackle box's 3D lure: an animated body with its model.
+        static GameObject LurePreview(string name)
+        {
+            GameObject root = Kit.Make(name);
+            GameObject body = Kit.Make("Lure", root);
+            body.AddComponent<Animator>();
+            Kit.Make<MeshRenderer>("Model", body);
             return root;
         }
 

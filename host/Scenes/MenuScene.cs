@@ -26,6 +26,8 @@ namespace Host
             Intro(panel);
             ScriptUIMapScreen map = MenuMap.Build(panel);
             RedBarParentManager bar = TopBar(panel);
+            MenuShops.Build(panel, map);
+            MenuSettings.Build(panel, map, bar);
             GameObject white = Kit.Make<UISprite>("WhiteBackground", panel).gameObject;
             white.SetActive(false);
             var background = Kit.Make<ScriptUIBackground>("Background", panel);
