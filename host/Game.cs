@@ -20,9 +20,18 @@ namespace Host
             Scenes.Register();
         }
 
-        /// <summary>Loads a scene and runs its first frame.</summary>
+        /// <summary>
+        /// Loads a scene and runs its first frame. A fishing scene started by name, with no mission chosen on
+        /// the map, plays the mission the map would offer next.
+        /// </summary>
         public static void Load(string scene)
         {
+            MissionManager missions = Singleton<MissionManager>.Instance;
+            if (scene != Scenes.Menu && missions.SelectedMission.Target == null)
+            {
+                missions.LoadMissions();
+                missions.SelectedMission = missions.CurrentMission;
+            }
             EngineHost.LoadScene(scene);
             EngineHost.Frame();
         }

@@ -96,6 +96,8 @@ namespace Host
                 GameObject root = Kit.Make(name);
                 var fish = root.AddComponent<BasicFish>();
                 fish.animator = root.GetComponent<Animator>();
+                fish.animator.runtimeAnimatorController = GamePrefabs.FishAnimator();
+                root.AddComponent<BoxCollider>().isTrigger = true;
                 Kit.Make("targetPoint", root);
                 Kit.Make<MeshRenderer>("Model", root);
                 fish.scientificName = data[1];

@@ -1,8 +1,8 @@
 // Stand-in for Unity's animation: an Animator keeps its state, triggers, floats and speed; the states of its
 // controller (set up by the host side, as an animator controller asset would be) have a length, optional
-// root motion (metres a second along the object's forward axis) and animation events, method names sent to
-// the object when the state has played that long. AnimationCurve evaluates between its keys, and Gradient
-// between its colour and alpha keys.
+// root motion (metres a second along the object's forward axis, and a turn in degrees a second read from a
+// float parameter, scaled) and animation events, method names sent to the object when the state has played that
+// long. AnimationCurve evaluates between its keys, and Gradient between its colour and alpha keys.
 using System;
 using System.Collections.Generic;
 
@@ -14,6 +14,8 @@ namespace UnityEngine
         {
             public float length = 1f;
             public float rootMotionSpeed;
+            public string turnParameter;
+            public float turnScale = 1f;
             public string next;
             public readonly List<KeyValuePair<float, string>> events = new List<KeyValuePair<float, string>>();
         }
@@ -89,7 +91,11 @@ namespace UnityEngine
         {
             RuntimeAnimatorController.State current;
             if (runtimeAnimatorController == null || CurrentState == null || !runtimeAnimatorController.states.TryGetValue(state, out current)) return;
-            if (applyRootMotion && current.rootMotionSpeed != 0f) transform.position += transform.forward * (current.rootMotionSpeed * dt);
+            if (applyRootMotion)
+            {
+                if (current.turnParameter != null) transform.rotation = Quaternion.AngleAxis(GetFloat(current.turnParameter) * current.turnScale * dt, Vector3.up) * transform.rotation;
+                transform.position += transform.forward * (current.rootMotionSpeed * dt);
+            }
             float before = stateTime;
             stateTime += dt;
             string playing = state;

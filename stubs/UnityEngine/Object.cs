@@ -107,6 +107,7 @@ namespace UnityEngine
                 if (c is Transform) continue;
                 Component nc = go.AddComponentRaw(c.GetType());
                 map[c] = nc;
+                EngineHost.ComponentAdded(nc);
             }
             foreach (Transform child in source.transform.children.ToArray())
                 CloneHierarchy(child.gameObject, t, map);

@@ -569,7 +569,7 @@ private void OnHintButtonPressed(bool isDown)
 									private void OnMapButtonPressed (bool isDown)
 									{
 										if(isDown){
-											castingVisualSetup.NormalViewToBirdView();
+											Sonar.Instance.StartSonar();
 										}
 									}
 									
