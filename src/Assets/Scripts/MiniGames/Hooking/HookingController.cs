@@ -111,6 +111,8 @@ public class HookingController: AbstractMGController
 		hookingParameters.hookAttackPoint = GameObject.Find ("Point_Hook002").transform;
 		hookingParameters.quickTimeButton = GameObject.Find ("QuicktimeButton").GetComponent<QuickTimeButton> ();
 		hookingParameters.quickTimeButton.HideButton ();
+		hookingParameters.quickTimeButton.OnPressButton += (sender, isDown, countdown) => { if (isDown) { hookingParameters.quickTimeButton.HideButton(); PressCorrectQuickTimeButton(); } };
+		hookingParameters.quickTimeButton.OnEnded += sender => EndedQuickTimeButton();
 		hookingParameters.hookingButton = GameObject.Find ("HookingButton");
 		hookingParameters.reelingButton = GameObject.Find ("ReelButton").GetComponent<ReelButton>();
 		hookingParameters.hookSimulator = Camera.main.GetComponent<HookSimulator> ();
