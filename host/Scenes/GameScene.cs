@@ -338,37 +338,12 @@ namespace Host
             menu.tutorialButtonLabel = Kit.Label("TutorialLabel", tutorial);
             menu.tutorialButton2Label = Kit.Label("TutorialLabel2", tutorial);
             menu.infoObjective = Kit.Label("ObjectiveLabel", box);
-            menu.barParent = WhiteBar(box);
+            menu.barParent = MenuScene.TopBar(box, "00_WhiteBarParent").gameObject;
         }
 
         static GameObject PauseButton(string name, GameObject parent, string buttonName)
         {
             return Kit.Button(name, parent, ClickEventReceiver.Events.PauseGame, "", buttonName);
-        }
-
-        /// <summary>The top bar with the player's lives and money, and its confirm popup.</summary>
-        public static GameObject WhiteBar(GameObject parent)
-        {
-            GameObject bar = Kit.Make("00_WhiteBarParent", parent);
-            RedBarParentManager red = bar.AddComponent<RedBarParentManager>();
-            red.labelFreeMoney = Kit.Label("LabelBills", bar, "0");
-            red.labelPremiumMoney = Kit.Label("LabelGold", bar, "0");
-            red.lifeIndicatorArray = new GameObject[SingletonUserData.MAXLIVES];
-            for (int i = 0; i < red.lifeIndicatorArray.Length; i++) red.lifeIndicatorArray[i] = Kit.Make<UISprite>("Life" + i, bar).gameObject;
-            GameObject alert = Kit.Make("ConfirmAlert", bar);
-            ConfirmComponent confirm = alert.AddComponent<ConfirmComponent>();
-            confirm.mainBoxCollider = alert.AddComponent<BoxCollider>();
-            confirm.mainText = Kit.Label("AlertText", alert);
-            confirm.objectButtons = new[] { ConfirmButton("confirmButtonNo", alert), ConfirmButton("confirmButtonYes", alert) };
-            red.componentAlert = confirm;
-            return bar;
-        }
-
-        static GameObject ConfirmButton(string name, GameObject alert)
-        {
-            GameObject go = Kit.Button(name, alert, ClickEventReceiver.Events.WhiteBarEvent);
-            Kit.Label("Label", go);
-            return go;
         }
 
         static ScriptUIFinishScreen FinishScreen(GameObject finish)
@@ -401,7 +376,7 @@ namespace Host
             screen.gameobjectButtonShare = FinishButton("ShareReplay", finish);
             FinishButton("Gamecenter", finish);
             FinishButton("Settings", finish);
-            WhiteBar(finish);
+            MenuScene.TopBar(finish, "00_WhiteBarParent");
             return screen;
         }
 

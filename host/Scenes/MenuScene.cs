@@ -68,10 +68,11 @@ namespace Host
         }
 
         // The top bar: bills, gold, stars, ten lives and the countdown to the next one, the back, settings,
-        // Game Center and refill buttons, the confirm popup and the daily reward.
-        static RedBarParentManager TopBar(GameObject panel)
+        // Game Center and refill buttons, the confirm popup and the daily reward. The game scene's pause menu and
+        // finish screen carry one too.
+        internal static RedBarParentManager TopBar(GameObject panel, string name = "TopBar")
         {
-            GameObject bar = Kit.Make("TopBar", panel);
+            GameObject bar = Kit.Make(name, panel);
             bar.AddComponent<UIPanel>();
             var manager = bar.AddComponent<RedBarParentManager>();
             manager.backButton = Kit.Button("Back", bar, Events.GoBackToScreen, "ScreenMap");
