@@ -12,7 +12,7 @@ namespace Host
     {
         public static int Main(string[] args)
         {
-            string scene = "MenuScene";
+            string scene = Scenes.Menu;
             string data = Environment.GetEnvironmentVariable("FISHING_DATA");
             string player = Environment.GetEnvironmentVariable("FISHING_PLAYER");
             for (int i = 0; i < args.Length; i++)

@@ -5,10 +5,8 @@ using Xunit;
 // Issue 2: missions, lures, rod sets and the player's profile, through their singletons as the game uses them.
 public class DataLayerTests : GameTest
 {
-    static MissionManager Missions { get { return Singleton<MissionManager>.Instance; } }
     static LuresManager Lures { get { return Singleton<LuresManager>.Instance; } }
     static SetsManager Sets { get { return Singleton<SetsManager>.Instance; } }
-    static SingletonUserData User { get { return Singleton<SingletonUserData>.Instance; } }
 
     [Fact]
     public void MissionsLoadIntoZonesInOrderAndTheirStarsAreKept()

@@ -6,8 +6,6 @@ using Xunit;
 // Issue 4: rules of the game's classes that run without a scene.
 public class GameClassesTests : GameTest
 {
-    static SingletonUserData User { get { return Singleton<SingletonUserData>.Instance; } }
-
     [Fact]
     public void ACoinPackIsCreditedOnlyWhenTheStorePays()
     {

@@ -190,7 +190,7 @@ namespace Host
 
         // ---- the interface ---------------------------------------------------------------------------------
 
-        static GameObject Interface()
+        static void Interface()
         {
             GameObject root = Kit.Make("UI Root").At(5000f, 0f, 0f);
             root.layer = Layers.Gui2D;
@@ -223,7 +223,6 @@ namespace Host
             Kit.Label("ReasonLabel", ui.missionFailedLabel, "MISSION FAILED");
             Kit.Fill(ui.gameObject);
             Kit.Fill(root);
-            return camObject;
         }
 
         static GameObject Button(string name, GameObject parent, float x, float y, float size = 80f)

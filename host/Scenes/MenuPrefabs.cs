@@ -88,10 +88,10 @@ namespace Host
         /// The prefab of a mission fish in the "Fishes" bundle, as the menu uses it: the catalogue's detail and
         /// the lures that suit it (its name is that of its Json/LuresXFish file).
         /// </summary>
-        public static GameObject Fish(string name)
+        static void Fish(string name)
         {
             string[] data = Array.Find(fishes, f => f[0] == name);
-            return EngineHost.BuildPrefab("Fishes/" + name, () =>
+            EngineHost.BuildPrefab("Fishes/" + name, () =>
             {
                 GameObject root = Kit.Make(name);
                 var fish = root.AddComponent<BasicFish>();

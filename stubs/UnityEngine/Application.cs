@@ -21,7 +21,7 @@ namespace UnityEngine
 
         public static string loadedLevelName { get { return EngineHost.ActiveScene; } }
 
-        public static void LoadLevel(string name) { EngineHost.RequestScene(name); }
+        public static void LoadLevel(string name) { EngineHost.LoadScene(name); }
 
         public static void OpenURL(string url)
         {

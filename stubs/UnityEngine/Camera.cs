@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Camera (perspective and orthographic projection between world, viewport and
-// screen points), Screen and Input (one finger, set by the host side), Handheld (vibrations counted) and
-// RenderSettings.
+// screen points), Screen and Input (one finger, set by the host side), Handheld and RenderSettings.
 using System;
 using System.Collections.Generic;
 
@@ -146,12 +145,7 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        internal static int vibrations;
-
-        /// <summary>How many times the device vibrated since the start.</summary>
-        public static int Vibrations { get { return vibrations; } }
-
-        public static void Vibrate() { vibrations++; }
+        public static void Vibrate() { }
     }
 
     public static class RenderSettings

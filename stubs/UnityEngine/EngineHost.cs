@@ -94,8 +94,6 @@ namespace UnityEngine
             finally { BuildingAsset = false; }
         }
 
-        public static void RegisterAsset(string path, Object asset) { Assets[path] = asset; }
-
         public static void RegisterScene(string name, int buildIndex, Action build)
         {
             scenes[name] = new KeyValuePair<int, Action>(buildIndex, build);
@@ -405,7 +403,8 @@ namespace UnityEngine
 
         // ---- scenes ------------------------------------------------------------------------------------
 
-        internal static void RequestScene(string name)
+        /// <summary>Loads a registered scene now (between frames) or at the end of the running frame.</summary>
+        public static void LoadScene(string name)
         {
             if (!scenes.ContainsKey(name))
             {
@@ -415,9 +414,6 @@ namespace UnityEngine
             if (inFrame) pendingScene = name;
             else DoLoadScene(name);
         }
-
-        /// <summary>Loads a registered scene now (between frames) or at the end of the running frame.</summary>
-        public static void LoadScene(string name) { RequestScene(name); }
 
         static void DoLoadScene(string name)
         {
@@ -528,7 +524,6 @@ namespace UnityEngine
             Random.InitState(0);
             Physics.Reset();
             Input.Reset();
-            Handheld.vibrations = 0;
             Social.Reset();
             global::Everyplay.Reset();
             Purchasing.UnityPurchasing.PayPurchases(false);

@@ -14,6 +14,6 @@ namespace UnityEngine.SceneManagement
             return new Scene { name = EngineHost.ActiveScene, buildIndex = EngineHost.ActiveSceneIndex };
         }
 
-        public static void LoadScene(string sceneName) { EngineHost.RequestScene(sceneName); }
+        public static void LoadScene(string sceneName) { EngineHost.LoadScene(sceneName); }
     }
 }

@@ -15,6 +15,8 @@ public abstract class GameTest : IDisposable
 {
     protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "fishing-tests", Guid.NewGuid().ToString("N"));
     protected readonly List<string> Log = new List<string>();
+    protected static SingletonUserData User { get { return Singleton<SingletonUserData>.Instance; } }
+    protected static MissionManager Missions { get { return Singleton<MissionManager>.Instance; } }
 
     protected GameTest()
     {

@@ -3,7 +3,6 @@ using UnityEngine;
 /// <summary>The menu's tests: the profile, and the ways into the menu a player takes.</summary>
 public abstract class MenuTest : GameTest
 {
-    protected static SingletonUserData User { get { return Singleton<SingletonUserData>.Instance; } }
     protected static ScriptUIAnimationsSingleton Screens { get { return Singleton<ScriptUIAnimationsSingleton>.Instance; } }
 
     /// <summary>Starts the menu and taps the title, as a player does.</summary>

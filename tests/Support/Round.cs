@@ -9,8 +9,6 @@ using UnityEngine;
 public abstract class RoundTest : GameTest
 {
     protected static LevelController2 Level { get { return LevelController2.Instance; } }
-    protected static MissionManager Missions { get { return Singleton<MissionManager>.Instance; } }
-    protected static SingletonUserData User { get { return Singleton<SingletonUserData>.Instance; } }
 
     /// <summary>Starts the game scene on that mission, with that many missions done.</summary>
     protected void StartRound(int mission, int progress = -1)
