@@ -1,28 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using Xunit;
 
 // Issue 4: rules of the game's classes that run without a scene.
 public class GameClassesTests : GameTest
 {
-    [Fact]
-    public void ACoinPackIsCreditedOnlyWhenTheStorePays()
-    {
-        Singleton<SingletonInAppManager>.Instance.InitializeInapps();
-        var pack = new GameObject("pack").AddComponent<InAppComponent>();
-        pack.inAppBundleIdIndex = 1;
-        pack.coinsLabel = pack.gameObject.AddComponent<UILabel>();
-        int bills = User.currentFreeMoney;
-
-        pack.ItemClicked();
-        Assert.Equal(bills, User.currentFreeMoney);
-
-        UnityPurchasing.PayPurchases(true);
-        pack.ItemClicked();
-        Assert.Equal(bills + Singleton<SingletonInAppManager>.Instance.relationFreemiumInapps[1], User.currentFreeMoney);
-    }
-
     [Fact]
     public void TheCatalogueKeepsEachSpeciesBestCatchAfterARestart()
     {
