@@ -113,7 +113,7 @@ public class EndingTests : RoundTest
         Play("wait 4");
         Assert.Equal(Localization.Localize("MISSION SUCCESS!"), Text("TitleLabel"));
 
-        Play("click MainMenu", "wait 2");
+        Play("click Back", "click MainMenu", "wait 2");
         Assert.Equal("MenuScene", EngineHost.ActiveScene);
         Assert.Equal("ScreenMap", Singleton<ScriptUIAnimationsSingleton>.Instance.sceneTag);
         Assert.Equal(9, User.currentLives);
@@ -121,5 +121,7 @@ public class EndingTests : RoundTest
         Assert.True(User.currentStars >= 1);
         Assert.True(User.currentFreeMoney > 500);
         Assert.Equal(1, User.currentMissionProgress);
+        Play("click Settings", "wait 0.6");
+        Assert.Equal("ScreenSettings", Singleton<ScriptUIAnimationsSingleton>.Instance.sceneTag);
     }
 }

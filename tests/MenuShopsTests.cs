@@ -31,6 +31,8 @@ public class MenuShopsTests : MenuTest
         Play("click arrowRight", "wait 0.5");
         Assert.Contains("LureAttraction: 21 attraction", Shown());
         Assert.Contains("LurePrice: 110", Shown());
+        Play("click arrowRight", "click arrowRight", "click arrowRight", "wait 0.5");
+        Assert.Contains("LurePrice: 410", Shown());
         Play("click arrowLeft", "click CrankBaits_Small", "click equipLure", "wait 0.5");
         Restart();
         Assert.Equal(new[] { 7, 0 }, Lures.GetEquip());
@@ -132,6 +134,11 @@ public class MenuShopsTests : MenuTest
         ToMapAfterTheTutorial();
         Assert.Contains("Nothing active is called upgradePart", Play("click Upgrade", "wait 0.6", "click upgradePart"));
         Assert.DoesNotContain(Shown(), line => line.StartsWith("PartLevel") || line.StartsWith("UpgradePrice"));
+
+        // A swipe to the fifth page, which holds no part, after the reel's: nothing there to upgrade.
+        Play("click ReelPart", "wait 0.5");
+        SpringPanel.Begin(GameObject.Find("PartScroll"), new Vector3(-400f, 0f, 0f), 8f);
+        Assert.Contains("Nothing active is called upgradePart", Play("wait 1.5", "click upgradePart"));
         Assert.Equal(500, User.currentFreeMoney);
     }
 

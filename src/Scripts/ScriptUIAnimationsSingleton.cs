@@ -97,6 +97,7 @@ public class ScriptUIAnimationsSingleton : Singleton<ScriptUIAnimationsSingleton
 			if(scene_ == "ScreenSettings" || scene_ == "ScreenCoin"){
 				SceneManager.LoadScene("MenuScene");
 			}
+			animatingScene = false ; 
 			return ; 
 		}
 
@@ -131,6 +132,7 @@ public class ScriptUIAnimationsSingleton : Singleton<ScriptUIAnimationsSingleton
 		GameObject postScreenObject = GameObject.FindWithTag(sceneTag);
 		if (postScreenObject == null) {
 			Debug.Log("Screen object: "+sceneTag + " is null. Aborting");
+			animatingScene = false ; 
 			return;
 		}
 		AbstractScreenMenu abstractScreenMenu = postScreenObject.GetComponent<AbstractScreenMenu>();
@@ -269,7 +271,7 @@ public class ScriptUIAnimationsSingleton : Singleton<ScriptUIAnimationsSingleton
 
         int[,] paramsSaved = readCurrentConfig();
 
-        for(int n = 0; n < 4; n++){
+        for(int n = 3; n >= 0; n--){
 
 			params_[n] = 0f;
             
@@ -283,7 +285,7 @@ public class ScriptUIAnimationsSingleton : Singleton<ScriptUIAnimationsSingleton
 
                 if (n == 0){
                     params_[0] = tempObject.precision;
-                    params_[1] = tempObject.stability;
+                    params_[1] += tempObject.stability;
                 }else{
                     float value = tempObject.stability;
                     if (n == 2){
@@ -332,15 +334,15 @@ public class ScriptUIAnimationsSingleton : Singleton<ScriptUIAnimationsSingleton
 
         int mode = (fishingModeIsLure == 0) ? 0 : 1;
         
-        Singleton<GameManager>.Instance.fishingArea = 0;
-        Singleton<GameManager>.Instance.rodPrefab = string.Format("{0} Rod {1}", notModeForString, 4);
-        Singleton<GameManager>.Instance.reelPrefab = string.Format("{0} Reel {1}", notModeForString, 4);
-        Singleton<GameManager>.Instance.linePrefab = string.Format("{0} Line {1}", notModeForString, 4);
+        Singleton<GameManager>.Instance.fishingArea = mode;
+        Singleton<GameManager>.Instance.rodPrefab = string.Format("{0} Rod {1}", notModeForString, rodTemp);
+        Singleton<GameManager>.Instance.reelPrefab = string.Format("{0} Reel {1}", notModeForString, reelTemp);
+        Singleton<GameManager>.Instance.linePrefab = string.Format("{0} Line {1}", notModeForString, lineTemp);
         Singleton<GameManager>.Instance.lurePrefab = string.Format("Lure LiplessBaits", 0);
-        Singleton<GameManager>.Instance.stability = 80f;
-        Singleton<GameManager>.Instance.precision = 80f;
-        Singleton<GameManager>.Instance.strength = 80f;
-        Singleton<GameManager>.Instance.probability = 80f;
+        Singleton<GameManager>.Instance.stability = 80f + modifiers[1];
+        Singleton<GameManager>.Instance.precision = 80f + modifiers[0];
+        Singleton<GameManager>.Instance.strength = 80f + modifiers[2];
+        Singleton<GameManager>.Instance.probability = 80f + modifiers[3];
 
         Application.LoadLevel("Loading Scene");
     }

@@ -22,5 +22,6 @@ public class MakeComponentScaleOnEnabled : MonoBehaviour
 		TweenScale.Begin(gameObject, 0, new Vector3(initialScale, initialScale, initialScale));
 		TweenScale ts = TweenScale.Begin(gameObject, timeToScale, Vector3.one);
 		ts.method = UITweener.Method.EaseOut;
+		ts.delay = delay;
 	}
 }

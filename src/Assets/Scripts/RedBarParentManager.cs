@@ -83,7 +83,7 @@ public class RedBarParentManager : MonoBehaviour {
     private float nextUsage;
     void Update() {
         if (updatingFreeCurrency != 0) {
-            int steps = (int)Mathf.Round(updatingFreeCurrency / ( secondsToAnimateCoins ) / 60);
+            int steps = (int)Mathf.Abs(Mathf.Round(updatingFreeCurrency / ( secondsToAnimateCoins ) / 60));
 
             if (updatingFreeCurrency > 0) {
                 labelFreeMoney.text = (int.Parse(labelFreeMoney.text) + steps).ToString();
@@ -91,14 +91,14 @@ public class RedBarParentManager : MonoBehaviour {
                 labelFreeMoney.text = (int.Parse(labelFreeMoney.text) - steps).ToString();
             }
             
-            if (Singleton<SingletonUserData>.Instance.currentFreeMoney <= int.Parse(labelFreeMoney.text) + steps || steps == 0) {
+            if (Mathf.Abs(Singleton<SingletonUserData>.Instance.currentFreeMoney - int.Parse(labelFreeMoney.text)) <= steps || steps == 0) {
                 labelFreeMoney.text = Singleton<SingletonUserData>.Instance.currentFreeMoney.ToString();
                 updatingFreeCurrency = 0;
             }
         }
 
         if (updatingPremiumCurrency != 0) {
-            int steps = (int)Mathf.Round(updatingPremiumCurrency / (secondsToAnimateCoins) / 60);
+            int steps = (int)Mathf.Abs(Mathf.Round(updatingPremiumCurrency / (secondsToAnimateCoins) / 60));
 
             if (updatingPremiumCurrency > 0) {
                 labelPremiumMoney.text = (int.Parse(labelPremiumMoney.text) + steps).ToString();
@@ -107,7 +107,7 @@ public class RedBarParentManager : MonoBehaviour {
                 labelPremiumMoney.text = (int.Parse(labelPremiumMoney.text) - steps).ToString();
             }
 
-            if (Singleton<SingletonUserData>.Instance.currentPremiumMoney <= int.Parse(labelPremiumMoney.text) + steps || steps == 0) {
+            if (Mathf.Abs(Singleton<SingletonUserData>.Instance.currentPremiumMoney - int.Parse(labelPremiumMoney.text)) <= steps || steps == 0) {
                 labelPremiumMoney.text = Singleton<SingletonUserData>.Instance.currentPremiumMoney.ToString();
                 updatingPremiumCurrency = 0;
             }

@@ -230,7 +230,7 @@ public class ScriptUIUpgradeScreen : AbstractScreenMenu {
 			Singleton<AnalyticsManager>.Instance.TrackGuiInteractor("tienda_upgrade_fishing_line");
 			break;			
 		case 3:
-			selectedPart = SelectedPart._Rod;
+			selectedPart = SelectedPart._Rings;
 			Singleton<AnalyticsManager>.Instance.TrackGuiInteractor("tienda_upgrade_rings");
 			break;	
 		case 5 :
@@ -402,6 +402,8 @@ public class ScriptUIUpgradeScreen : AbstractScreenMenu {
 		}
 		else if(_selectedPart == 5){
 			avoidUpgrade = Singleton<SingletonUserData>.Instance.SonarRemainingTime == Singleton<SingletonUserData>.Instance.sonarMAXCapacity;
+		}else if(_selectedPart == 4){
+			avoidUpgrade = true;
 		}
 		return avoidUpgrade;
 	}

@@ -560,6 +560,8 @@ public class ScriptUIUpgradeScreen_old : AbstractScreenMenu {
 
 			baitsLureArray[0].transform.localPosition = new Vector3(-15.2f, -17.9f, 82.27f);
 			baitsLureArray[1].transform.localPosition = new Vector3(-14.7f, -20.17f, 82.27f);
+		}else{
+			arrayPositionByPart = new Vector3[4]{new Vector3(-30,-20,32),new Vector3(-29f,-21.5f,43f),new Vector3(-30,-20,32),new Vector3(-30,-20,32)};
 		}
 	}
 

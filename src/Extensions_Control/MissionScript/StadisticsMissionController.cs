@@ -202,6 +202,7 @@ public class StadisticsMissionController : MonoBehaviour {
 			missionScrollItemTemp = objectsLoaded[i];
 			missionScrollItemTemp.SetActive(true);
 			missionComponent = objectsMissionsLoaded[i];
+			missionComponent.missionScrollComponentDelegateSelected -= SelectedMissionInScroll;
 			missionComponent.missionScrollComponentDelegateSelected += SelectedMissionInScroll;
 			
 			if(currentStage == StageType.GreatLakes && idZone == 1 && mission.MissionIndex == 0) {
@@ -450,6 +451,7 @@ public class StadisticsMissionController : MonoBehaviour {
 		}
 		else {
 			Debug.Log("Loading Fish " + fishName + " failed.");
+			Singleton<MissionManager>.Instance.contrastedBaitsPerSelectedMission = null;
 			if(!_lockedMission){
 				showLockedMission();
 				lockedMissionLabel.text = Localization.instance.Get("NeedDownloadContent");

@@ -47,6 +47,9 @@ public class MissionSpotController : MonoBehaviour {
 	}
 
 	private void animateWind(){
+		if(MissionSpriteAnimation == null){
+			return;
+		}
 		MissionSpriteAnimation.framesPerSecond = !oddIteration?25+Random.Range(0,30):24;
 		oddIteration = !oddIteration;
 	}

@@ -140,6 +140,7 @@ public class ScriptUIScreen1 : AbstractScreenMenu
 		}
 		
 		
+		CancelInvoke("AnimateRestComponents");
 		CancelInvoke("LoopAlpha");
 		parentGameObject.SetActive(false);
 		base.EndScreen();

@@ -230,7 +230,7 @@ public class ScriptUIScreenPictorial : AbstractScreenMenu
 
     void reloadFishesPrefabsWithData()
     {
-        if (fishPrefabs == null || !showingScence)
+        if (fishPrefabs == null || !showingScence || PictorialController.Instance.PictorialFishesInfo.Count == 0)
         {
             return;
         }

@@ -132,7 +132,7 @@ public class ScriptUIScreenShop : AbstractScreenMenu
 			else if(value == 1) {
 				Debug.Log("PlayerPrefs.GetInt(System.DateTime.Now.ToString(),0) " + PlayerPrefs.GetInt(System.DateTime.Now.ToString(),0));
 				Debug.Log("Video Watched" + PlayerPrefs.GetInt("VideoWatched",0));
-				string today = System.DateTime.Now.ToString("MM-dd-YY");
+				string today = System.DateTime.Now.ToString("MM-dd-yy");
 				string watched = PlayerPrefs.GetString("VideoWatchedDay",string.Empty);
 				if(watched.Equals(today) && PlayerPrefs.GetInt("VideoWatched",0) == 5) {
 				}
@@ -170,7 +170,9 @@ public class ScriptUIScreenShop : AbstractScreenMenu
 	public void UnityAdsVideoCompleted(string rewardItemKey, bool skipped) {
 		Debug.Log("ADS: VIDEO COMPLETE : "+rewardItemKey + " - "+skipped);
 
-		Invoke("addPremiumCoin",0.4f);
+		if(!skipped) {
+			Invoke("addPremiumCoin",0.4f);
+		}
 	}
 
 	void addPremiumCoin () {

@@ -92,7 +92,7 @@ void Awake()
 		showInfoAboutCurrentLure();
 
 
-		show3DModelLure(Singleton<LuresManager>.Instance.GetEquip()[0],Singleton<LuresManager>.Instance.GetEquip()[1]);
+		show3DModelLure(selectedLure,selectedLureInFamily);
 
 		manageButtons();
 		
@@ -237,7 +237,7 @@ void Awake()
 
 		leftArrow.SetActive(selectedLureInFamily > 0);
 		
-		int maxElements = 4;
+		int maxElements = 5;
 		
 		for(int i = 4; i >= 0; i--) {
 			int bills = Singleton<LuresManager>.Instance.LureSets[selectedLure].GetBills(i);
