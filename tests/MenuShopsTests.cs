@@ -37,6 +37,12 @@ public class MenuShopsTests : MenuTest
         Restart();
         Assert.Equal(new[] { 7, 0 }, Lures.GetEquip());
         Assert.True(Lures.GetUserLuresfromFamily(1)[0]);
+
+        // The Northern Pike finds the equipped crankbait weak.
+        PlayerPrefs.SetInt("MissionProgress", 3);
+        ToMap();
+        Play("click Superior", "wait 0.5", "click MissionTackle", "wait 1");
+        Assert.Contains("CrankBaits_Small: weak", Shown());
     }
 
     [Fact]
@@ -140,6 +146,22 @@ public class MenuShopsTests : MenuTest
         SpringPanel.Begin(GameObject.Find("PartScroll"), new Vector3(-400f, 0f, 0f), 8f);
         Assert.Contains("Nothing active is called upgradePart", Play("wait 1.5", "click upgradePart"));
         Assert.Equal(500, User.currentFreeMoney);
+    }
+
+    [Fact]
+    public void AnUpgradeOfASetMissingFromTheSavedLevelsIsKept()
+    {
+        // Levels saved when there was one set only, and the second set equipped.
+        System.IO.Directory.CreateDirectory(DataPath + "/Json");
+        System.IO.File.WriteAllText(DataPath + "/Json/LevelSets", Utils.Encrypt("[{\"numberOfSet\":0,\"levelRod\":0,\"levelReel\":0,\"levelRings\":0,\"levelFishingLine\":0,\"levelLure\":0}]"));
+        User.currentSetEquipped = 1;
+        ToMapAfterTheTutorial();
+        Play("click Upgrade", "wait 0.6", "click upgradePart", "wait 0.5", "click confirmButtonYes", "wait 0.5");
+        Assert.Contains("PartLevel: LEVEL 2", Shown());
+
+        Restart();
+        Singleton<MissionManager>.Instance.LoadMissions();
+        Assert.Equal(1, Sets.GetLevelRod(1));
     }
 
     [Fact]

@@ -111,6 +111,15 @@ public class MenuTests : MenuTest
         Play("wait 600");
         Assert.Equal(8, User.currentLives);
         Assert.True(Singleton<SingletonAlertsManager>.Instance.dateTimeToAddLive > DateTime.Now.AddSeconds(500));
+
+        // Back with the saved alerts' refill date, ten seconds into the next life: it comes then.
+        PlayerPrefs.SetInt("SettedAlerts", 1);
+        PlayerPrefs.SetString("LastRefillDate", DateTime.Now.AddSeconds(610).ToString("HHmmss ddMMyyyy", System.Globalization.CultureInfo.InvariantCulture));
+        Restart();
+        ToMap();
+        Assert.Equal(8, User.currentLives);
+        Play("wait 12");
+        Assert.Equal(9, User.currentLives);
     }
 
     [Fact]

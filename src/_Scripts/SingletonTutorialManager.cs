@@ -80,6 +80,7 @@ public class SingletonTutorialManager : Singleton<SingletonTutorialManager>
 		}
 		else
 		{
+			TweenAlpha.Begin(currentTutorialObject, 0f, 1f);
 			componentScript.ApplyTutorialData(stepDesired); 
 		}
 

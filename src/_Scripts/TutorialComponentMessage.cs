@@ -54,6 +54,6 @@ public class TutorialComponentMessage : MonoBehaviour
 	private bool IsAllowed(string button)
 	{
 		StepButtons step = Array.Find(stepButtons, s => s.step == currentStep);
-		return step == null || Array.IndexOf(step.buttons, button) >= 0;
+		return step == null || step.buttons.Length == 0 || Array.IndexOf(step.buttons, button) >= 0;
 	}
 }

@@ -37,13 +37,14 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 	
 	/// <summary>
 	/// When Unity quits, it destroys objects in a random order.
-	/// In principle, a Singleton is only destroyed when application quits.
 	/// If any script calls Instance after it have been destroyed, 
 	///   it will create a buggy ghost object that will stay on the Editor scene
 	///   even after stopping playing the Application. Really bad!
 	/// So, this was made to be sure we're not creating that buggy ghost object.
+	/// A Singleton destroyed before the application quits (a scene's own, or a duplicate)
+	///   lets Instance find or create another.
 	/// </summary>
-	public void OnDestroy () {
+	public void OnApplicationQuit () {
 		applicationIsQuitting = true;
 	}
 }

@@ -160,7 +160,7 @@ public class SingletonAlertsManager : Singleton<SingletonAlertsManager>
 			dateTimeToAddLive = System.DateTime.Now;
 			dateTimeToAddLive = dateTimeToAddLive.AddSeconds (this.secondsToFirstLife);
 			secondsToFirstLife = defaultSecondsToWait;
-			yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(defaultSecondsToWait));
+			yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds((float)dateTimeToAddLive.Subtract(DateTime.Now).TotalSeconds));
 			addLifeStep();
 			
 		} else if(!createdTimerAddingLives) {
@@ -201,6 +201,9 @@ public class SingletonAlertsManager : Singleton<SingletonAlertsManager>
 	public string GetLoginName ()
 	{ 
 		string name = string.Empty;
+		if (Social.localUser.authenticated) {
+			return Social.localUser.userName;
+		}
 		Social.localUser.Authenticate(( bool success ) => {
 			if (success) {
 				Debug.Log ("Authentication successful");

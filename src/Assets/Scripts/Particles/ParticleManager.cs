@@ -58,7 +58,7 @@ public class ParticleManager : MonoBehaviour {
 		if (!particlesCache.ContainsKey (name)) {
 			Debug.Log ("Launch particle: "+name);
 
-			GameObject particle = Instantiate(Resources.Load<GameObject>("Particles Prefabs/"+name),Vector3.zero,Quaternion.identity);
+			GameObject particle = Instantiate(Resources.Load<GameObject>(ParticlesFolderName+"/"+name),Vector3.zero,Quaternion.identity);
 			particle.transform.parent = gameObject.transform;
 			particle.GetComponent<ParticleSystem>().Play();
 			particlesCache.Add(name, particle.GetComponent<ParticleSystem>());
@@ -78,7 +78,7 @@ public class ParticleManager : MonoBehaviour {
 
 		if (!particlesCache.ContainsKey (name)) {
 			Debug.Log ("LaunchParticle in position: "+position);
-            GameObject particle = Instantiate(Resources.Load<GameObject>("Particles Prefabs/" + name), position, Quaternion.identity);
+            GameObject particle = Instantiate(Resources.Load<GameObject>(ParticlesFolderName + "/" + name), position, Quaternion.identity);
             particle.transform.parent = gameObject.transform;
 			particle.GetComponent<ParticleSystem>().Play();
 			AvoidTimeScale(particle);
@@ -94,7 +94,7 @@ public class ParticleManager : MonoBehaviour {
 	public void LaunchParticle(string name, Vector3 position, Vector3 rotation){
 
 		if (!particlesCache.ContainsKey (name)) {
-          GameObject particle = Instantiate(Resources.Load<GameObject>("Particles Prefabs/" + name), position, Quaternion.Euler(rotation));
+          GameObject particle = Instantiate(Resources.Load<GameObject>(ParticlesFolderName + "/" + name), position, Quaternion.Euler(rotation));
           particle.transform.parent = gameObject.transform;
 			particle.GetComponent<ParticleSystem>().Play();
 			particlesCache.Add(name, particle.GetComponent<ParticleSystem>());
@@ -108,8 +108,11 @@ public class ParticleManager : MonoBehaviour {
 
 	public void LaunchParticle(string name, Vector3 localPosition, Transform parent){
 		
+		if (particlesCache.ContainsKey (name) && particlesCache [name] == null) {
+			particlesCache.Remove (name);
+		}
 		if (!particlesCache.ContainsKey (name)) {
-          GameObject particle = Instantiate(Resources.Load<GameObject>("Particles Prefabs/" + name), localPosition, Quaternion.identity);
+          GameObject particle = Instantiate(Resources.Load<GameObject>(ParticlesFolderName + "/" + name), localPosition, Quaternion.identity);
             particle.transform.parent = parent;
 			particle.transform.localPosition = localPosition;
 			particle.GetComponent<ParticleSystem>().Play();
@@ -126,9 +129,13 @@ public class ParticleManager : MonoBehaviour {
     {
         ParticleSystem particle;
 
+        if (particlesCache.ContainsKey(name) && particlesCache[name] == null)
+        {
+            particlesCache.Remove(name);
+        }
         if (!particlesCache.ContainsKey(name))
         {
-            GameObject particleObj = Instantiate(Resources.Load<GameObject>("Particles Prefabs/" + name), Vector3.zero, Quaternion.Euler(localRotation));
+            GameObject particleObj = Instantiate(Resources.Load<GameObject>(ParticlesFolderName + "/" + name), Vector3.zero, Quaternion.Euler(localRotation));
             particleObj.transform.parent = parent;
             particleObj.name = name;
 
@@ -180,15 +187,22 @@ public class ParticleManager : MonoBehaviour {
     public IEnumerator InitParticle(string name){
         if (!particlesCache.ContainsKey(name))
         {
-            GameObject particle = Instantiate(Resources.Load<GameObject>("Particles Prefabs/" + name), Vector3.zero, Quaternion.identity);
+            GameObject particle = Instantiate(Resources.Load<GameObject>(ParticlesFolderName + "/" + name), Vector3.zero, Quaternion.identity);
             Transform particleTransform = particle.transform;
-            particleTransform.position = Camera.main.transform.position + Camera.main.transform.position;
+            particleTransform.position = Camera.main.transform.position + Camera.main.transform.forward;
             particle.GetComponent<ParticleSystem>().Play();
             yield return new WaitForSeconds(0.5f);
             particleTransform.position = Vector3.zero;
             particle.GetComponent<ParticleSystem>().Stop();
 
-            particlesCache.Add(name, particle.GetComponent<ParticleSystem>());
+            if (particlesCache.ContainsKey(name))
+            {
+                Destroy(particle);
+            }
+            else
+            {
+                particlesCache.Add(name, particle.GetComponent<ParticleSystem>());
+            }
         }
     }
 

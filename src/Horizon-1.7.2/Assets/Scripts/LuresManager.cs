@@ -344,6 +344,7 @@ public class LuresManager : Singleton<LuresManager>
 		if (Id == userLures.Equipped [0]) {
 			contrastBait.FinalAttraction = (int)(LureSets [Id].Attraction [userLures.Equipped [1]] * yellowReduction);
 			contrastBait.LastBuy = userLures.Equipped [1];
+			contrastBait.Affinity = Affinities.Yellow;
 			
 		}
 		

@@ -132,9 +132,10 @@ public class SetsManager : Singleton<SetsManager>
 			
 						StreamReader readerLevelSets = new StreamReader (Application.persistentDataPath + "/Json/LevelSets");
 			
-						string sLevelSets = Utils.DecryptString (readerLevelSets.ReadToEnd ());
+						string sLevelSets = readerLevelSets.ReadToEnd ();
 			
 						readerLevelSets.Close ();
+						sLevelSets = Utils.DecryptString (sLevelSets);
 			
 						IList _list = (IList)JsonReader.Deserialize<System.Collections.IList> (sLevelSets);
 						levelSet = new LevelSet[_list.Count];
@@ -187,7 +188,12 @@ public class SetsManager : Singleton<SetsManager>
 								return levelSet [i];
 						}
 				}
-				return new LevelSet();
+				LevelSet missingLevelSet = new LevelSet();
+				missingLevelSet.numberOfSet = numberOfSet;
+				missingLevelSet.levelRod = missingLevelSet.levelReel = missingLevelSet.levelRings = missingLevelSet.levelFishingLine = missingLevelSet.levelLure = 0;
+				System.Array.Resize (ref levelSet, levelSet.Length + 1);
+				levelSet [levelSet.Length - 1] = missingLevelSet;
+				return missingLevelSet;
 		}
 
 		public int GetLevelRod(int numberOfSet)
