@@ -124,5 +124,12 @@ public class CastingTests : RoundTest
         Cast(80);
         Play("wait 10");
         Assert.Equal("02:47", Text("TimerLabel"));
+
+        // A three-second mission: the clock ticks its last seconds, then stays silent at 00:00.
+        Missions.SelectedMission.MinutesPerMission = 0.05f;
+        Play("click PauseButton", "click RestartButton", "wait 6");
+        Assert.Equal("00:00", Text("TimerLabel"));
+        AudioSource clock = UIController.Instance.TimerObject.clockSound;
+        Assert.False(WaitFor(() => clock.isPlaying, 2f));
     }
 }

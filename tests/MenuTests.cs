@@ -62,6 +62,12 @@ public class MenuTests : MenuTest
 
         Play("click goFishing", "wait 0.5", "click acceptGoFishing", "wait 1.2");
         Assert.Equal("Loading Scene", EngineHost.ActiveScene);
+
+        // Against the warning, the good spot's Walleyes weigh less than the mission's 2 kg, within their young class (from 1 kg).
+        Play("click startGame", "wait 0.5");
+        float[] weights = LevelController2.Instance.hookingScreen.Parameters.perfectAreaFishes.Where(f => f.NameFish == "Walleye").Select(f => f.WeightFish).ToArray();
+        Assert.All(weights, w => Assert.InRange(w, 1f, 1.95f));
+        Assert.Contains(weights, w => w > 1f);
     }
 
     [Fact]

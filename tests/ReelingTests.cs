@@ -85,10 +85,12 @@ public class ReelingTests : RoundTest
     public void AFishWornOutByTheReelTiresAndGivesIn()
     {
         HookAFish(2);
-        Play("wait 3.2");
-        Reeling.CurrentStamina = 1f;
-        Play("press ReelingPushButton", "touch 568 300");
+        Play("wait 3.2", "press ReelingPushButton", "touch 568 300", "wait 1");
+        ReelingParameters fighting = Reeling;
+        Reeling.CurrentStamina = 0.01f;
         Expect(WaitFor(() => Reeling.isFishTired, 2f), "the fish did not tire");
+        Assert.Equal(fighting.currentTension, Reeling.currentTension, 2);
+        Assert.InRange(Reeling.fishDirection, fighting.fishDirection - 0.1f, fighting.fishDirection + 0.1f);
         Assert.Same(Level.reelingScreen.Controller.difficultyParameters[1], Reeling);
         Assert.Equal(ReelingParameters.ChangeSpeed.FastMinus, Reeling.GoodPressingNormalDistance);
     }

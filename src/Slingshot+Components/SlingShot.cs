@@ -94,6 +94,7 @@ public class SlingShot : MonoBehaviour
 				Singleton<SingletonTutorialManager>.Instance.showingTutorial = false;
 				Singleton<SingletonUserData>.Instance.currentTutorialStep = 8;
 				Singleton<SingletonTutorialManager>.Instance.ShowTutorialWithStep(Singleton<SingletonUserData>.Instance.currentTutorialStep);
+				isPressingDown = false;
 				return;
 			}
 		}
@@ -204,11 +205,11 @@ public class SlingShot : MonoBehaviour
 	{
 		if (arrowHead != null)
 		{
-			arrowHead.localRotation = Quaternion.Euler(arrowHead.localRotation.x, arrowHead.localRotation.y, ((!(thumb.localPosition.x > arrowHead.localPosition.x)) ? 1 : (-1)) * Vector2.Angle(Value, Vector2.up));
+			arrowHead.localRotation = Quaternion.Euler(arrowHead.localRotation.eulerAngles.x, arrowHead.localRotation.eulerAngles.y, ((!(thumb.localPosition.x > arrowHead.localPosition.x)) ? 1 : (-1)) * Vector2.Angle(Value, Vector2.up));
 		}
 		if (!(arrowBody == null) && !(arrowHead == null))
 		{
-			arrowBody.localRotation = Quaternion.Euler(arrowBody.localRotation.x, arrowBody.localRotation.y, ((!(thumb.localPosition.x > arrowHead.localPosition.x)) ? 1 : (-1)) * Vector2.Angle(Value, Vector2.up));
+			arrowBody.localRotation = Quaternion.Euler(arrowBody.localRotation.eulerAngles.x, arrowBody.localRotation.eulerAngles.y, ((!(thumb.localPosition.x > arrowHead.localPosition.x)) ? 1 : (-1)) * Vector2.Angle(Value, Vector2.up));
 			arrowBody.localScale = new Vector3(arrowBody.localScale.x, curveScale.Evaluate(NormalizedMagnitude), arrowBody.localScale.z);
 		}
 	}

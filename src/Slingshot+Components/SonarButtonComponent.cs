@@ -54,6 +54,7 @@ public class SonarButtonComponent : MonoBehaviour
 	{
 		secondsComponent = seconds;
 		elapsedTime = seconds;
+		acumulateElapsedTime = 0f;
 		sonarCounter.fillAmount = (elapsedTime - acumulateElapsedTime) / sonarMaxCapacity;
 		sonarCounter.color = grandient.Evaluate(1f - sonarCounter.fillAmount);
 	}

@@ -289,7 +289,7 @@ public class CastingVisualSetUp : AbstractMGVisualSetUp
 			archPoints[0] = bezierMovement.GetPosition(0f);
 			archPoints[archPoints.Length - 1] = bezierMovement.GetPosition(1f);
 			
-			float step = (1.0f / archPoints.Length);
+			float step = (1.0f / (archPoints.Length - 1));
 			for (int i = 1; i < archPoints.Length - 1; i++)
 			{				
 				archPoints[i] = bezierMovement.GetPosition(i * step);

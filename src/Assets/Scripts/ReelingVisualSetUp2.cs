@@ -291,7 +291,7 @@ public class ReelingVisualSetUp2 : AbstractMGVisualSetUp
         Params.basicFish.myTransform.position = Vector3.Lerp(Params.basicFish.myTransform.position, cameraMainTransform.position
                                                                 + fishLocalPos, 3 * Time.deltaTime);
 
-        Params.basicFish.myTransform.localRotation = Quaternion.Lerp(Params.basicFish.myTransform.localRotation, Quaternion.Euler(new Vector3(20, fishRotationByPosition.Evaluate(Params.fishDirection), 0)), Time.deltaTime * 3);
+        Params.basicFish.myTransform.localRotation = Quaternion.Lerp(Params.basicFish.myTransform.localRotation, Quaternion.Euler(new Vector3(20, fishRotationByPosition.Evaluate(-Params.fishDirection), 0)), Time.deltaTime * 3);
     }
 
     void UpdateGameOverEndingLineRenderer()
@@ -431,6 +431,8 @@ public class ReelingVisualSetUp2 : AbstractMGVisualSetUp
 
         ParticleManager.Instance.StopParticle("Particletwowaves");
         ParticleManager.Instance.DestroyParticle("Particletwowaves");
+        ParticleManager.Instance.StopParticle("ParticleCinetic");
+        ParticleManager.Instance.StopParticle("Particlechispas");
         AudioManager.Instance.StopAudioSparks();
         uniStorm.SetActive(true);
         fishAnimator.speed = 1;

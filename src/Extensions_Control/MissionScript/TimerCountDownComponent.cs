@@ -58,7 +58,7 @@ public class TimerCountDownComponent : MonoBehaviour {
 			labelCountdown.text = timeText;
 		}
 		
-		if(currentSeconds < 10) {
+		if(currentSeconds < 10 && currentSeconds >= 0) {
 			clockSound.pitch = currentSeconds % 2 != 0 ? 1.05f : 1.2f;
 			clockSound.Play();
 			labelCountdown.color = currentSeconds % 2 != 0 ? colorTick : Color.white;

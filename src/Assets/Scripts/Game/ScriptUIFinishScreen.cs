@@ -60,6 +60,8 @@ public class ScriptUIFinishScreen : MonoBehaviour
 
 	private GameObject fishInstanciateObject;
 
+	private GameObject fishingLineInstanciateObject;
+
 	private List<GameObject> starsSpritesToAnimate;
 
 	public GameObject[] starObjects;
@@ -334,6 +336,7 @@ public class ScriptUIFinishScreen : MonoBehaviour
 			gameObject = (UnityEngine.Object.Instantiate(LoadedBundles.GetAsset("Fishes").LoadAsset("Tucunare", typeof(GameObject))) as GameObject);
 		}
 		GameObject gameObject2 = UnityEngine.Object.Instantiate(Resources.Load("Game Prefabs/FishingLineFinishScreen", typeof(GameObject))) as GameObject;
+		this.fishingLineInstanciateObject = gameObject2;
 		this.basicFish = gameObject.GetComponent<BasicFish>();
 		this.basicFish.NameFish = nameFish;
 		this.basicFish.AdjustDataFishAttrezo(parameters.selectedFish.weightCategory);
@@ -568,6 +571,7 @@ public class ScriptUIFinishScreen : MonoBehaviour
 			this.fishInstanciateObject.transform.parent = null;
 			LineRendererController.Instance.myTransform.parent = null;
 			UnityEngine.Object.Destroy(this.fishInstanciateObject);
+			UnityEngine.Object.Destroy(this.fishingLineInstanciateObject);
 			this.fishCapturedParent.SetActive(false);
 			this.fishCapturedLastSon.transform.parent.GetComponent<ForceApplyToFish>().startDragging = false;
 		}

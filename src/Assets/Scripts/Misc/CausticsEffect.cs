@@ -30,6 +30,11 @@ public class CausticsEffect : MonoBehaviour {
    		lastIndexArray = 0;
 	   	StartCoroutine(ChangeFrame());
   	}
+
+  	void OnDisable()
+  	{
+	   	StopAllCoroutines();
+  	}
    
   	IEnumerator ChangeFrame()
   	{

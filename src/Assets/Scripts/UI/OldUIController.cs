@@ -544,7 +544,7 @@ public class UIController : MonoBehaviour
         //title
         TweenPosition.Begin(missionFailedLabel, 0f, new Vector3(0f,300f,0f));
         TweenPosition tween2 = TweenPosition.Begin(missionFailedLabel, 0.3f, new Vector3(0f,247f,0f));
-        tween.delay = 0.1f;
+        tween2.delay = 0.1f;
         //line
         TweenAlpha tween3 = TweenAlpha.Begin(missionFailedLabel.transform.Find("ReasonLabel").gameObject, 0.3f, 1f);
         tween3.delay = 0.5f;

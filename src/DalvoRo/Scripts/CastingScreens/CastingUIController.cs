@@ -631,6 +631,7 @@ private RaycastHit hitInfo2;
 			
 			tempValue=false;			
 			tempValue2=false;
+			waterIsPressed=false;
 			
 			for (int i = 0; i < Input.touchCount; i++)
 			{

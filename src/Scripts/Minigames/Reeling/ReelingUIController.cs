@@ -398,6 +398,7 @@ public class ReelingUIController2 : AbstractMGUIController {
 	{
 		
 		UIController.Instance.OnPressButton -= new UIController.ButtonPressEventDelegate(HandleOnPressButton);
+		CancelInvoke("showTutorial12");
 		pushButton.SetActive(false);
 		reelingSlider.gameObject.SetActive(false);
 		fishDirectionRef.gameObject.SetActive(false);

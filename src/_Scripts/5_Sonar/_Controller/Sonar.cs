@@ -146,7 +146,7 @@ public class Sonar : MonoBehaviour {
 
 		if (fishingSpotsList.Count > 0) {
 						int i = 0;
-						while (i<fishingSpotsSpecsPerLevel[(int)levelSonar].x) {
+						while (i<fishingSpotsSpecsPerLevel[(int)levelSonar].x && fishingSpotsList.Count > 0) {
 								tempPoint = fishingSpotsList [Random.Range (0, fishingSpotsList.Count)];
 								selectedFishingSpotsList.Add (tempPoint);
 								fishingSpotsList.Remove (tempPoint);
@@ -164,8 +164,10 @@ public class Sonar : MonoBehaviour {
 
 	public void ResetSonar()
 	{
-		selectedFishingSpotsList[0].gameObject.SetActive (false);
-		fishingSpotsList.Add (selectedFishingSpotsList [0]);
+		foreach (FishingSpotSonar fishingSpot in selectedFishingSpotsList) {
+			fishingSpot.gameObject.SetActive (false);
+			fishingSpotsList.Add (fishingSpot);
+		}
 		selectedFishingSpotsList.Clear ();
 
 		InitPoints ();
@@ -179,7 +181,7 @@ public class Sonar : MonoBehaviour {
 
 	public void UnsubscribeFishingSpots()
 	{
-		foreach (FishingSpotSonar fishingSpot in fishingSpotsList) {
+		foreach (FishingSpotSonar fishingSpot in fishingSpotsList.ToArray()) {
 						fishingSpot.UnsubscribeSonar ();
 				}
 	}

@@ -205,6 +205,7 @@ public class CastingController : AbstractMGController
 		LevelController2.Instance.castingScreen.UIController.onTouchDownWaterEvent -= HandleonTouchDownWaterEvent;
 		LevelController2.Instance.castingScreen.UIController.onTouchUpWaterEvent -= HandleonTouchUpWaterEvent;
 
+		LevelController2.Instance.castingScreen.VisualSetUp.onLaunchHookEvent -= HandleonLaunchHookEvent;
 		LevelController2.Instance.castingScreen.VisualSetUp.onCameraTouchWaterEvent -= HandleonHookTouchWaterEvent;
 		LevelController2.Instance.castingScreen.VisualSetUp.onCameraReachFinalPosEvent -= HandleonCameraReachFinalPosEvent;
 

@@ -603,8 +603,13 @@ public class ReelingController : AbstractMGController {
 		
 		LevelController2.Instance.reelingScreen.SetNewParameters( difficultyParameters[1] );
 		BasicFish basicFish = Params.basicFish;
+		ReelingParameters fightingParams = Params;
 		Params = difficultyParameters[1];
 		Params.basicFish = basicFish;
+		Params.isFishTired = fightingParams.isFishTired;
+		Params.currentTension = fightingParams.currentTension;
+		Params.fishDirection = fightingParams.fishDirection;
+		Params.fishState = fightingParams.fishState;
 		
 		if (onchageParams != null) {
 			onchageParams ();

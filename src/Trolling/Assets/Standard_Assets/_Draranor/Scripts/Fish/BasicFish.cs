@@ -339,7 +339,7 @@ public class BasicFish : BaseMono
 
         if (hasWarning)
         {
-            weightRange = new Vector2(weightRange.x, weightRange.x < (weight - 0.05f) ? weightRange.x : (weight - 0.05f));
+            weightRange = new Vector2(weightRange.x, weightRange.x < (weight - 0.05f) ? (weight - 0.05f) : weightRange.x);
 
         }
         else
@@ -361,7 +361,7 @@ public class BasicFish : BaseMono
             }
             else
             {
-                weightRange = new Vector2(weightRange.x, weightRange.x < (weight - 0.05f) ? weightRange.x : (weight - 0.05f));
+                weightRange = new Vector2(weightRange.x, weightRange.x < (weight - 0.05f) ? (weight - 0.05f) : weightRange.x);
             }
         }
         

@@ -152,10 +152,10 @@ public class BasicFishAttrezo : MonoBehaviour
 		Vector3 offset = offsetTransform.position - myTransform.position;
         myTransform.position = Vector3.MoveTowards(myTransform.position, LevelController2.Instance.hookingScreen.Parameters.hookAttackPoint.position - offset, Time.deltaTime);
 
-        Vector3 temMag = (myTransform.position - LevelController2.Instance.hookingScreen.Parameters.hookAttackPoint.position - offset);
+        Vector3 temMag = (myTransform.position - LevelController2.Instance.hookingScreen.Parameters.hookAttackPoint.position + offset);
         Debug.Log(temMag.magnitude);
 
-		if (((myTransform.position - LevelController2.Instance.hookingScreen.Parameters.hookAttackPoint.position) - offset).magnitude < 0.4 && !animatingAttack)
+		if (((myTransform.position - LevelController2.Instance.hookingScreen.Parameters.hookAttackPoint.position) + offset).magnitude < 0.4 && !animatingAttack)
         {		
 			animator.SetTrigger("Bite Bait");	
 		
@@ -203,7 +203,7 @@ public class BasicFishAttrezo : MonoBehaviour
 			}
 
 		}
-		else
+		else if (targetVector == LevelController2.Instance.hookingScreen.Parameters.hookTransform.position)
 		{
 			targetVector = cubeFish.GetNewRandomPosition()[0];
 		}
