@@ -56,7 +56,7 @@ public class SingletonTutorialManager : Singleton<SingletonTutorialManager>
 			
 			mainObject = LookForPanelByCamera();
 			GameObject prefabTutorialObject = Resources.Load("Menu Prefabs/Tutorial/TutorialMessage") as GameObject;
-			currentTutorialObject = (GameObject)GameObject.Instantiate(prefabTutorialObject); 
+			currentTutorialObject = GameObject.Instantiate(prefabTutorialObject); 
 
 			componentScript = currentTutorialObject.GetComponent<TutorialComponentMessage>();
 			

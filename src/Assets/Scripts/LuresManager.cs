@@ -54,7 +54,7 @@ public class LuresManager : Singleton<LuresManager>
 		LureSets = new List<Lure> ();
 		
 		TextAsset jsonText = (TextAsset)Resources.Load(String.Format("Json/LureSets"));
-		IList objects = (IList) JsonReader.Deserialize<IList>(jsonText.ToString());
+		IList objects = JsonReader.Deserialize<IList>(jsonText.ToString());
 		
 		foreach (object o in objects)
 		{

@@ -167,7 +167,7 @@ public class StadisticsMissionController : MonoBehaviour {
 		int initYPoint = 95, offsetPoint = 40;
 		
 		for(int i=0; i<20; i++) {
-			missionScrollItemTemp = Instantiate(missionScrollItemPrefab) as GameObject;
+			missionScrollItemTemp = Instantiate(missionScrollItemPrefab);
 			Transform transformTemp = missionScrollItemTemp.transform;
 			
 			transformTemp.parent = scrollObject.transform;

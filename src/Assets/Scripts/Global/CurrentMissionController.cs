@@ -165,11 +165,10 @@ public class CurrentMissionController : MonoBehaviour
 		if (fishPrefab != null) {
 			artPrefab = Instantiate (fishPrefab,
 			                             hookingParameters.fishStartTransform.position,
-			                             Quaternion.identity)
-			as GameObject;
+			                             Quaternion.identity);
 		} else {
 			Debug.LogError ("FISH ERROR: Pez no encontrado en el Bundle: " + nameFish);
-			artPrefab = Instantiate (LoadedBundles.GetAsset ("Fishes").LoadAsset ("Tucunare", typeof(GameObject)) as GameObject, hookingParameters.fishStartTransform.position, Quaternion.identity) as GameObject;
+			artPrefab = Instantiate (LoadedBundles.GetAsset ("Fishes").LoadAsset ("Tucunare", typeof(GameObject)) as GameObject, hookingParameters.fishStartTransform.position, Quaternion.identity);
 			isFishFound = false;
 		}
 

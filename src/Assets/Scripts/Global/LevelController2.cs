@@ -61,10 +61,10 @@ public class LevelController2 : MonoBehaviour {
     public bool InitEndingOnStart = true;
     
     void Awake () {
-        if ( castingScreen == null ) castingScreen =  ( Instantiate( Resources.Load( "ScreensPrefabs/CastingMiniGame" ) as GameObject ) as GameObject ).GetComponent<CastingMiniGame>();
-        if ( hookingScreen == null ) hookingScreen =  ( Instantiate( Resources.Load( "ScreensPrefabs/HookingMiniGame" ) as GameObject ) as GameObject ).GetComponent<HookingMiniGame>();
-        if ( reelingScreen == null ) reelingScreen =  ( Instantiate( Resources.Load( "ScreensPrefabs/ReelingMiniGame" ) as GameObject ) as GameObject ).GetComponent<ReelingMiniGame>();
-        if ( endingScreen == null ) endingScreen =  ( Instantiate( Resources.Load( "ScreensPrefabs/EndingMiniGame" ) as GameObject ) as GameObject ).GetComponent<EndingMiniGame>();
+        if ( castingScreen == null ) castingScreen =  Instantiate( Resources.Load( "ScreensPrefabs/CastingMiniGame" ) as GameObject ).GetComponent<CastingMiniGame>();
+        if ( hookingScreen == null ) hookingScreen =  Instantiate( Resources.Load( "ScreensPrefabs/HookingMiniGame" ) as GameObject ).GetComponent<HookingMiniGame>();
+        if ( reelingScreen == null ) reelingScreen =  Instantiate( Resources.Load( "ScreensPrefabs/ReelingMiniGame" ) as GameObject ).GetComponent<ReelingMiniGame>();
+        if ( endingScreen == null ) endingScreen =  Instantiate( Resources.Load( "ScreensPrefabs/EndingMiniGame" ) as GameObject ).GetComponent<EndingMiniGame>();
 
         if ( castingScreen != null ) castingScreen.gameObject.SetActive( false );
         if ( hookingScreen != null ) hookingScreen.gameObject.SetActive( false );

@@ -172,7 +172,7 @@ public class ScriptUIScreenPictorial : AbstractScreenMenu
 
         for (int i = 0; i < 34; i++)
         {
-            GameObject icon = (GameObject) GameObject.Instantiate(fishResource);
+            GameObject icon = GameObject.Instantiate(fishResource);
 
             Transform prefabTransform = icon.transform;
 
@@ -372,7 +372,7 @@ public class ScriptUIScreenPictorial : AbstractScreenMenu
         cameraFishGo.SetActive(true);
         forceApplyToFish.startDragging = true;
 
-        fish = (GameObject)GameObject.Instantiate(FishController.Instance.LoadFish(info.Name));
+        fish = GameObject.Instantiate(FishController.Instance.LoadFish(info.Name));
         BasicFish bf = fish.GetComponent<BasicFish>();
         bf.AdjustDataFish(info.CurrentWeight, false, true);
 
@@ -397,8 +397,8 @@ public class ScriptUIScreenPictorial : AbstractScreenMenu
         fish.transform.localPosition = Vector3.zero;
         fish.transform.localRotation = Quaternion.identity;
 
-        objectiveSizeBar = info.CurrentSize / (float)bf.maximumSize;
-        objectiveWeightBar = info.CurrentWeight / (float)bf.maximumWeight;
+        objectiveSizeBar = info.CurrentSize / bf.maximumSize;
+        objectiveWeightBar = info.CurrentWeight / bf.maximumWeight;
 
         labelTimeFishes.text = info.FishedTimes.ToString();
         labelMinTime.text = secondToString(info.MinimumTime);

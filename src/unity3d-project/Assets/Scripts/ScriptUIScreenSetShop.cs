@@ -288,7 +288,7 @@ public class ScriptUIScreenSetShop : AbstractScreenMenu
         tweenAlp = TweenAlpha.Begin(labelGrip.gameObject, 0f, 0f);
         tweenAlp.delay = 0f;
 
-        Sets set = (Sets)Singleton<SetsManager>.Instance.FishingSets[selectedElement];
+        Sets set = Singleton<SetsManager>.Instance.FishingSets[selectedElement];
         labelTension.text = "" + set.GetInitialTension();
         labelStrength.text = "" + set.GetInitialStrength() + "%";
         labelGrip.text = "" + set.GetInitialGrip();

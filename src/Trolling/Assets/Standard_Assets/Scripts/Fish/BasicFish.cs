@@ -366,7 +366,7 @@ public class BasicFish : BaseMono
         }
         
 
-        weightFish = Random.Range((float) weightRange.x * 1000, (float) weightRange.y * 1000) / 1000;
+        weightFish = Random.Range(weightRange.x * 1000, weightRange.y * 1000) / 1000;
 
         float percentage = (weightFish - minimumWeight) * 100 / (maximumWeight - minimumWeight);
 
@@ -458,7 +458,7 @@ public class BasicFish : BaseMono
         }
         
         
-        weightFish = Random.Range((float)weightRange.x * 1000, (float)weightRange.y * 1000) / 1000;
+        weightFish = Random.Range(weightRange.x * 1000, weightRange.y * 1000) / 1000;
 
         float percentage = (weightFish - minimumWeight) * 100 / (maximumWeight - minimumWeight);
 
