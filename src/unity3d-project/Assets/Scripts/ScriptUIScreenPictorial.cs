@@ -290,9 +290,7 @@ public class ScriptUIScreenPictorial : AbstractScreenMenu
                 i = int.Parse(stringsOfBox[1]);
             }
 
-            int indexFish = i;
-
-            AnimateBoxIndex(indexFish);
+            AnimateBoxIndex(i);
         }
         else if (buttonName == "CloseDetail")
         {
