@@ -173,15 +173,15 @@ public class SlingShot : MonoBehaviour
 			}
 			checkTouchOverSlider(out _hitInfo);
 			offsetY = Mathf.Clamp(offsetY, -1f, heightLimit);
-			Vector2 vector = new Vector2(offsetX, offsetY);
-			if (vector.sqrMagnitude > distanceLimit * distanceLimit)
+			Vector2 offset = new Vector2(offsetX, offsetY);
+			if (offset.sqrMagnitude > distanceLimit * distanceLimit)
 			{
-				vector = vector.normalized * distanceLimit;
-				offsetX = vector.x;
-				offsetY = vector.y;
+				offset = offset.normalized * distanceLimit;
+				offsetX = offset.x;
+				offsetY = offset.y;
 			}
 			UpdateThumbPosition();
-			UpdateValue(vector.x, vector.y);
+			UpdateValue(offset.x, offset.y);
 			UpdateArrow();
 		}
 		else

@@ -306,10 +306,10 @@ public class LuresManager : Singleton<LuresManager>
 			contrastBait.LastBuy = userLures.Equipped[1];
 		}
 		
-		bool[] LureIds = GetUserLureByID (Id);
+		bool[] boughtLures = GetUserLureByID (Id);
 		int lastBuy = -1;
-		for (int i = 0; i < LureIds.Length; i++) {
-			if(LureIds[i])
+		for (int i = 0; i < boughtLures.Length; i++) {
+			if(boughtLures[i])
 			{
 				lastBuy = i;
 			}
@@ -353,10 +353,10 @@ public class LuresManager : Singleton<LuresManager>
 		else
 		{
 		
-			bool[] LureIds = GetUserLureByID(Id);
+			bool[] boughtLures = GetUserLureByID(Id);
 			int lastBuy = -1;
-			for (int i = 0; i < LureIds.Length; i++) {
-				if(LureIds[i])
+			for (int i = 0; i < boughtLures.Length; i++) {
+				if(boughtLures[i])
 				{
 					lastBuy = i;
 				}
@@ -427,10 +427,10 @@ public class LuresManager : Singleton<LuresManager>
 		else
 		{
 			
-			bool[] LureIds = GetUserLureByID(Id);
+			bool[] boughtLures = GetUserLureByID(Id);
 			int lastBuy = -1;
-			for (int i = 0; i < LureIds.Length; i++) {
-				if(LureIds[i])
+			for (int i = 0; i < boughtLures.Length; i++) {
+				if(boughtLures[i])
 				{
 					lastBuy = i;
 				}

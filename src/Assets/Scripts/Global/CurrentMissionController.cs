@@ -158,7 +158,7 @@ public class CurrentMissionController : MonoBehaviour
 	private void InstantiateFish (string nameFish, bool isTarget, int numberOfFish, bool isPerfectArea = false)
 	{
 		GameObject fishPrefab, artPrefab;
-		BasicFish raycastScript;
+		BasicFish basicFish;
 		bool isFishFound = true;
 
 		fishPrefab = FishController.Instance.LoadFish(nameFish);
@@ -172,68 +172,68 @@ public class CurrentMissionController : MonoBehaviour
 			isFishFound = false;
 		}
 
-		raycastScript = artPrefab.GetComponent<BasicFish> ();
+		basicFish = artPrefab.GetComponent<BasicFish> ();
 
 		if (!isFishFound)
-			raycastScript.NameFish = "404 Fish Not Found " + nameFish;
+			basicFish.NameFish = "404 Fish Not Found " + nameFish;
 		else
-			raycastScript.NameFish = nameFish; //igualar el nombre del pez con el xml de miniatura
+			basicFish.NameFish = nameFish; //igualar el nombre del pez con el xml de miniatura
 		
 		
-		raycastScript.name = nameFish; //cambiar el nombre en el inspector
+		basicFish.name = nameFish; //cambiar el nombre en el inspector
 		
 		if (isTarget)
 		{
 			hookingParameters.existTarget = true;
-			raycastScript.IsTarget = true;
+			basicFish.IsTarget = true;
 			
 			switch (MissionManager.Instance.SelectedMission.AttractionDifficult) {
 			case 0:
-				raycastScript.SetAttempts (100);
+				basicFish.SetAttempts (100);
 				isLucky = isPerfectArea;
 				break;
 			case 1:
 				isLucky = isPerfectArea;
-				raycastScript.SetAttempts (100);
+				basicFish.SetAttempts (100);
 				break;
 			case 2:
 					if(MissionManager.Instance.SelectedMission.Fishes.Count == 0)
 					{
 						isLucky = isPerfectArea;
-						raycastScript.SetAttempts(100);
+						basicFish.SetAttempts(100);
 					}
 					else 
-						raycastScript.SetAttempts(1);
+						basicFish.SetAttempts(1);
 				break;
 			
 			case 3:
 					if(MissionManager.Instance.SelectedMission.Fishes.Count == 0)
-						raycastScript.SetAttempts(100);
+						basicFish.SetAttempts(100);
 					else 
-						raycastScript.SetAttempts(1);
+						basicFish.SetAttempts(1);
 				break;
 			case 4:
-					raycastScript.SetAttempts (1);
+					basicFish.SetAttempts (1);
 				break;
 			}
 			
 			
-			raycastScript.myTransform.localScale = Utils.getVector3XYZ (raycastScript.myTransform.localScale.x + 0.4f);
+			basicFish.myTransform.localScale = Utils.getVector3XYZ (basicFish.myTransform.localScale.x + 0.4f);
 		}
 		else
 		{
-			raycastScript.SetAttempts(0);
+			basicFish.SetAttempts(0);
 		}
 
 		if (isPerfectArea) {
-			AdjustDataFish (raycastScript, numberOfFish, MissionManager.Instance.SelectedMission.TargetWeight);
-			hookingParameters.perfectAreaFishes.Add (raycastScript);
+			AdjustDataFish (basicFish, numberOfFish, MissionManager.Instance.SelectedMission.TargetWeight);
+			hookingParameters.perfectAreaFishes.Add (basicFish);
 		} else {
-			AdjustDataFish (raycastScript, numberOfFish);
-			hookingParameters.noPerfectAreaFishes.Add (raycastScript);
+			AdjustDataFish (basicFish, numberOfFish);
+			hookingParameters.noPerfectAreaFishes.Add (basicFish);
 		}
 
-		LuresManager.Instance.ContrastLures (raycastScript.affinitySeniorLures, 16);
+		LuresManager.Instance.ContrastLures (basicFish.affinitySeniorLures, 16);
 	}
     public void AdjustDataFish(BasicFish fish , int numberOfFish)
     {
