@@ -62,8 +62,8 @@ public class DailyRewardComponent : MonoBehaviour
 		Debug.Log("applying "+dayIndex);
 		for (int i=0;i<boxes.Length;i++)
 		{
-			GameObject go = (GameObject)boxes[i];
-			GameObject tickGO = (GameObject)tickBoxes[i];
+			GameObject go = boxes[i];
+			GameObject tickGO = tickBoxes[i];
 			
 			if (i<dayIndex)
 			{
@@ -111,7 +111,7 @@ public class DailyRewardComponent : MonoBehaviour
 		
 		for (int i=0;i<boxes.Length;i++)
 		{
-			GameObject go = (GameObject)boxes[i];
+			GameObject go = boxes[i];
 			if (i<indexToWin)
 			{
 				TweenAlpha.Begin(go, 0, 0.4f);

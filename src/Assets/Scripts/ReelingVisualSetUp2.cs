@@ -385,7 +385,7 @@ public class ReelingVisualSetUp2 : AbstractMGVisualSetUp
         Debug.Log("Moving reelingTransform from "+ reelingTransform.localPosition);
         reelingTransform.localPosition = new Vector3 (reelingTransform.localPosition.x, 
                                                       reelingTransform.localPosition.y, 
-                                                      cameraPositionByDistance.Evaluate((float)Params.startDistance / LevelController2.Instance.CommonData.MaxDistance));
+                                                      cameraPositionByDistance.Evaluate(Params.startDistance / LevelController2.Instance.CommonData.MaxDistance));
         Debug.Log("Moved reelingTransform to "+ reelingTransform.localPosition);
         cameraMainTransform.parent = reelingTransform;
         Params.basicFish.myTransform.parent = reelingTransform;
