@@ -160,8 +160,7 @@ void Awake()
 		if (buttonName.Contains("SelectedLure-"))
 		{
 			string[] lines = buttonName.Split('-');
-			int num = int.Parse(lines[1]);
-			int lure = num;
+			int lure = int.Parse(lines[1]);
 			selectLure(lure);
 		}
 		else if (buttonName.Equals("arrowLeft"))
