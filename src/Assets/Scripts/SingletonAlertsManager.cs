@@ -18,7 +18,7 @@ public class SingletonAlertsManager : Singleton<SingletonAlertsManager>
 
 	private int numberOfAlerts = 5;
 
-	private float defaultSecondsToWait = 60 * 10;
+	private float defaultSecondsToWait = SingletonUserData.secondsToRefillLife;
 
 	private float secondsToFirstLife;
 
@@ -107,7 +107,7 @@ public class SingletonAlertsManager : Singleton<SingletonAlertsManager>
 		
 		Debug.Log ("--- DESTrOY ALERTS");
 		
-		if (Singleton<SingletonUserData>.Instance.currentLives != 10 &&
+		if (Singleton<SingletonUserData>.Instance.currentLives != SingletonUserData.MAXLIVES &&
 			!string.IsNullOrEmpty (Singleton<SingletonUserData>.Instance.lastRefillDate)) {
 			DateTime dateTimeLast = DateTime.ParseExact (Singleton<SingletonUserData>.Instance.lastRefillDate, "HHmmss ddMMyyyy", System.Globalization.CultureInfo.InvariantCulture);
 		
@@ -121,7 +121,7 @@ public class SingletonAlertsManager : Singleton<SingletonAlertsManager>
 				int secondsFirstLife = Mathf.FloorToInt ((float)(differenceInSeconds) / this.defaultSecondsToWait);
 				this.secondsToFirstLife = (float)differenceInSeconds - (secondsFirstLife * this.defaultSecondsToWait);
 				Debug.Log ("DestroyAlerts - secondsToFirstLife  " + this.secondsToFirstLife + " lives" + secondsFirstLife);
-				Singleton<SingletonUserData>.Instance.currentLives = 10 - secondsFirstLife - 1;
+				Singleton<SingletonUserData>.Instance.currentLives = SingletonUserData.MAXLIVES - secondsFirstLife - 1;
 				
 			} else {
 				Singleton<SingletonUserData>.Instance.refillLives ();
@@ -150,7 +150,7 @@ public class SingletonAlertsManager : Singleton<SingletonAlertsManager>
 			yield break;
 		}
 	 
-		if (!createdTimerAddingLives && Singleton<SingletonUserData>.Instance.currentLives < 10) {
+		if (!createdTimerAddingLives && Singleton<SingletonUserData>.Instance.currentLives < SingletonUserData.MAXLIVES) {
 			createdTimerAddingLives = true;
 			
 			dateTimeLastAdding = System.DateTime.Now;

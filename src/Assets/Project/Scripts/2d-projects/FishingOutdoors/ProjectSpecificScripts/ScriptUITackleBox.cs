@@ -236,7 +236,7 @@ void Awake()
 
 		leftArrow.SetActive(selectedLureInFamily > 0);
 		
-		int maxElements = 5;
+		int maxElements = UserLures.LuresPerFamily;
 		
 		for(int i = 4; i >= 0; i--) {
 			int bills = Singleton<LuresManager>.Instance.LureSets[selectedLure].GetBills(i);
