@@ -117,12 +117,12 @@ public class RedBarParentManager : MonoBehaviour {
         if (Singleton<SingletonUserData>.Instance.starttiming && timerGameobject != null){
 
             System.DateTime cTime = DateTime.Now;
-            float test = (float)(Singleton<SingletonAlertsManager>.Instance.dateTimeToAddLive.Subtract(cTime).TotalSeconds);
+            float secondsLeft = (float)(Singleton<SingletonAlertsManager>.Instance.dateTimeToAddLive.Subtract(cTime).TotalSeconds);
 
-            int iMinutes = (int)test;
+            int iSeconds = (int)secondsLeft;
             int _min, _seg;
-            _min = (Mathf.FloorToInt(iMinutes/60f));
-            _seg = iMinutes - _min * 60;
+            _min = (Mathf.FloorToInt(iSeconds/60f));
+            _seg = iSeconds - _min * 60;
             string _ms = string.Format(_min.ToString("D2") + ":" + _seg.ToString("D2"));
 
             timerGameobjectLabel.text = _ms;

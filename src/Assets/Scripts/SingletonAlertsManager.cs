@@ -118,10 +118,10 @@ public class SingletonAlertsManager : Singleton<SingletonAlertsManager>
 			Debug.Log ("DestroyAlerts - Old Notifications  " + dateTimeLast + " " + differenceInSeconds + " " + Singleton<SingletonUserData>.Instance.lastRefillDate);
 			
 			if (differenceInSeconds > 0) {
-				int secondsFirstLife = Mathf.FloorToInt ((float)(differenceInSeconds) / this.defaultSecondsToWait);
-				this.secondsToFirstLife = (float)differenceInSeconds - (secondsFirstLife * this.defaultSecondsToWait);
-				Debug.Log ("DestroyAlerts - secondsToFirstLife  " + this.secondsToFirstLife + " lives" + secondsFirstLife);
-				Singleton<SingletonUserData>.Instance.currentLives = SingletonUserData.MAXLIVES - secondsFirstLife - 1;
+				int livesToWait = Mathf.FloorToInt ((float)(differenceInSeconds) / this.defaultSecondsToWait);
+				this.secondsToFirstLife = (float)differenceInSeconds - (livesToWait * this.defaultSecondsToWait);
+				Debug.Log ("DestroyAlerts - secondsToFirstLife  " + this.secondsToFirstLife + " lives" + livesToWait);
+				Singleton<SingletonUserData>.Instance.currentLives = SingletonUserData.MAXLIVES - livesToWait - 1;
 				
 			} else {
 				Singleton<SingletonUserData>.Instance.refillLives ();
