@@ -152,12 +152,12 @@ public class CastingController : AbstractMGController
 		Vector3 target3D = Camera.main.WorldToScreenPoint(LevelController2.Instance.castingScreen.Parameters.fishSpotPosition);
 		Vector2 target = new Vector2(target3D.x, target3D.y);
 
-	    float angleStAThing = (startPos.x < thumbPos.x) ? -1.0f : 1.0f;
-        angleStAThing *= Vector2.Angle(startPos - thumbPos, Vector2.up);
-        float angleTApoint = (target.x < Screen.width / 2.0f) ? -1.0f : 1.0f;
-        angleTApoint *= Vector2.Angle(target - new Vector2(Screen.width / 2.0f, 0.0f), Vector2.up);
+	    float slingshotAngle = (startPos.x < thumbPos.x) ? -1.0f : 1.0f;
+        slingshotAngle *= Vector2.Angle(startPos - thumbPos, Vector2.up);
+        float targetAngle = (target.x < Screen.width / 2.0f) ? -1.0f : 1.0f;
+        targetAngle *= Vector2.Angle(target - new Vector2(Screen.width / 2.0f, 0.0f), Vector2.up);
 
-        bool goodLaunch = isGoodLaunch(angleTApoint, angleStAThing);
+        bool goodLaunch = isGoodLaunch(targetAngle, slingshotAngle);
         PrepareLaunchData(goodLaunch);
 
 		LevelController2.Instance.castingScreen.VisualSetUp.LoadOriginalRotation();
