@@ -108,13 +108,11 @@ public class ScriptUIFinishScreen : MonoBehaviour
 	private void Start()
 	{
 		bool[] starsFromMission = Singleton<MissionManager>.Instance.GetStarsFromMission(Singleton<MissionManager>.Instance.SelectedMission.MissionIndex);
-		int num = 0;
-		GameObject[] array = this.starObjects;
-		for (int i = 0; i < array.Length; i++)
+		int starIndex = 0;
+		for (int i = 0; i < this.starObjects.Length; i++)
 		{
-			GameObject gameObject = array[i];
-			gameObject.SetActive(starsFromMission[num]);
-			num++;
+			this.starObjects[i].SetActive(starsFromMission[starIndex]);
+			starIndex++;
 		}
 		if (Singleton<ScriptUIAnimationsSingleton>.Instance.isIPad())
 		{
@@ -146,10 +144,10 @@ public class ScriptUIFinishScreen : MonoBehaviour
 			this.fishCapturedParent.SetActive(true);
 			if (this.fishInstanciateObject != null)
 			{
-				BasicFish component = this.fishInstanciateObject.GetComponent<BasicFish>();
-				component.animator.Play("StartFinishScreen");
-				component.enabled = false;
-				LineRendererController.Instance.myTransform.parent = component.myTransform;
+				BasicFish fish = this.fishInstanciateObject.GetComponent<BasicFish>();
+				fish.animator.Play("StartFinishScreen");
+				fish.enabled = false;
+				LineRendererController.Instance.myTransform.parent = fish.myTransform;
 				LineRendererController.Instance.myTransform.localPosition = Vector3.zero;
 				LineRendererController.Instance.myTransform.localRotation = Quaternion.identity;
 				LineRendererController.Instance.SetWorldSpace(false);
@@ -189,10 +187,10 @@ public class ScriptUIFinishScreen : MonoBehaviour
 		this.changeStyleByResult(isDesiredFish);
 		Mission selectedMission = Singleton<MissionManager>.Instance.SelectedMission;
 		this.gameObjectLabelInfo.text = Localization.instance.Get(this.basicFish.NameFish.Replace(" ", string.Empty));
-		float num = (float)selectedMission.MaxBillReward * 0.55f;
-		num = (float)Mathf.CeilToInt(num);
-		float num2 = 0f;
-		float num3 = 0f;
+		float fishBills = selectedMission.MaxBillReward * 0.55f;
+		fishBills = Mathf.CeilToInt(fishBills);
+		float score = 0f;
+		float bonusPercent = 0f;
 		Singleton<SingletonUserData>.Instance.amountKgs += this.basicFish.WeightFish;
 		if (isDesiredFish)
 		{
@@ -202,7 +200,7 @@ public class ScriptUIFinishScreen : MonoBehaviour
 				if (!starsFromMission[0])
 				{
 					this.starsSpritesToAnimate.Add(this.starObjects[0]);
-					num3 += 15f;
+					bonusPercent += 15f;
 					if (!Singleton<MissionManager>.Instance.SelectedMission.isTutorial)
 					{
 						PictorialController.Instance.SetFish(this.basicFish.NameFish, UIController.Instance.finalSeconds, this.basicFish.WidthFish, this.basicFish.WeightFish);
@@ -226,7 +224,7 @@ public class ScriptUIFinishScreen : MonoBehaviour
 					if (!starsFromMission[1])
 					{
 						this.starsSpritesToAnimate.Add(this.starObjects[1]);
-						num3 += 15f;
+						bonusPercent += 15f;
 					}
 					starsFromMission[1] = true;
 					this.gameObjectLabelUserWeight.gradientBottom = this.colorSuccess;
@@ -247,12 +245,12 @@ public class ScriptUIFinishScreen : MonoBehaviour
 			if (starsFromMission[1] && this.basicFish.WeightFish >= Singleton<MissionManager>.Instance.SelectedMission.TargetWeight)
 			{
 				int finalSeconds = UIController.Instance.finalSeconds;
-				if ((float)finalSeconds <= Singleton<MissionManager>.Instance.SelectedMission.MinutesPerMission * 60f)
+				if (finalSeconds <= Singleton<MissionManager>.Instance.SelectedMission.MinutesPerMission * 60f)
 				{
 					if (!starsFromMission[2])
 					{
 						this.starsSpritesToAnimate.Add(this.starObjects[2]);
-						num3 += 15f;
+						bonusPercent += 15f;
 					}
 					starsFromMission[2] = true;
 					this.gameObjectLabelUserTime.gradientBottom = this.colorSuccess;
@@ -265,28 +263,27 @@ public class ScriptUIFinishScreen : MonoBehaviour
 			else
 			{
 				int finalSeconds = UIController.Instance.finalSeconds;
-				this.gameObjectLabelUserTime.gradientBottom = (((float)finalSeconds <= Singleton<MissionManager>.Instance.SelectedMission.MinutesPerMission * 60f) ? this.colorSuccess : this.colorFailed);
+				this.gameObjectLabelUserTime.gradientBottom = ((finalSeconds <= Singleton<MissionManager>.Instance.SelectedMission.MinutesPerMission * 60f) ? this.colorSuccess : this.colorFailed);
 			}
 			Singleton<MissionManager>.Instance.SaveStars();
 			int count = this.starsSpritesToAnimate.Count;
-			this.gameObjectLabelBillsFishSpecie.text = num.ToString();
+			this.gameObjectLabelBillsFishSpecie.text = fishBills.ToString();
 			this.gameObjectLabelUserWeight.text = Utils.GetWeightKgString(this.basicFish.WeightFish);
-			int finalSeconds2 = UIController.Instance.finalSeconds;
-			int num4 = Mathf.FloorToInt((float)finalSeconds2 / 60f);
-			int num5 = finalSeconds2 - num4 * 60;
-			string text = num4.ToString("D2") + ":" + num5.ToString("D2");
-			this.gameObjectLabelUserTime.text = text;
-			Debug.Log("MULTIPLIER " + num3);
-			this.gameObjectLabelAmountStars.text = Mathf.FloorToInt((float)selectedMission.MaxBillReward * (num3 / 100f)).ToString();
-			num2 = (float)(Mathf.FloorToInt((float)selectedMission.MaxBillReward * (num3 / 100f)) + Mathf.CeilToInt(num));
-			this.gameObjectLabelScore.text = num2.ToString();
-			this.reallyFinalScore = Mathf.FloorToInt(num2);
+			int userSeconds = UIController.Instance.finalSeconds;
+			int minutes = Mathf.FloorToInt(userSeconds / 60f);
+			int seconds = userSeconds - minutes * 60;
+			this.gameObjectLabelUserTime.text = minutes.ToString("D2") + ":" + seconds.ToString("D2");
+			Debug.Log("MULTIPLIER " + bonusPercent);
+			this.gameObjectLabelAmountStars.text = Mathf.FloorToInt(selectedMission.MaxBillReward * (bonusPercent / 100f)).ToString();
+			score = Mathf.FloorToInt(selectedMission.MaxBillReward * (bonusPercent / 100f)) + Mathf.CeilToInt(fishBills);
+			this.gameObjectLabelScore.text = score.ToString();
+			this.reallyFinalScore = Mathf.FloorToInt(score);
 			Singleton<AnalyticsManager>.Instance.TrackMissionEvent(AnalyticsManager.MissionMoment.Completed, string.Empty, count, this.reallyFinalScore);
 		}
 		else
 		{
-			num2 = (float)((double)selectedMission.MaxBillReward * this.percentageOnLose);
-			this.reallyFinalScore = Mathf.CeilToInt(num2);
+			score = (float)((double)selectedMission.MaxBillReward * this.percentageOnLose);
+			this.reallyFinalScore = Mathf.CeilToInt(score);
 			this.gameObjectLabelScore.text = this.reallyFinalScore.ToString();
 			this.gameObjectLabelBillsFishSpecie.text = "-";
 			this.gameObjectLabelUserWeight.text = "-";
@@ -295,20 +292,18 @@ public class ScriptUIFinishScreen : MonoBehaviour
 			this.gameObjectFishStampLabel.text = Localization.instance.Get("WRONG FISH");
 			Singleton<AnalyticsManager>.Instance.TrackMissionEvent(AnalyticsManager.MissionMoment.Failed, "FAILFISH", 0, this.reallyFinalScore);
 		}
-		int num6 = 0;
-		GameObject[] array = this.starObjects;
-		for (int i = 0; i < array.Length; i++)
+		int starIndex = 0;
+		for (int i = 0; i < this.starObjects.Length; i++)
 		{
-			GameObject gameObject = array[i];
-			gameObject.SetActive(starsFromMission[num6]);
-			num6++;
+			this.starObjects[i].SetActive(starsFromMission[starIndex]);
+			starIndex++;
 		}
 		Debug.Log("Stars to animate " + this.starsSpritesToAnimate.Count);
 		Singleton<SingletonUserData>.Instance.addStars(this.starsSpritesToAnimate.Count);
-		foreach (GameObject current in this.starsSpritesToAnimate)
+		foreach (GameObject star in this.starsSpritesToAnimate)
 		{
-			TweenScale.Begin(current, 0f, new Vector3(10f, 10f, 1f));
-			TweenAlpha.Begin(current, 0f, 0f);
+			TweenScale.Begin(star, 0f, new Vector3(10f, 10f, 1f));
+			TweenAlpha.Begin(star, 0f, 0f);
 		}
 		this.labelAmountStars.text = "x" + this.starsSpritesToAnimate.Count;
 		this.countAnimationSound = 0;
@@ -326,18 +321,18 @@ public class ScriptUIFinishScreen : MonoBehaviour
 		EndingParameters parameters = LevelController2.Instance.endingScreen.Parameters;
 		string nameFish = parameters.selectedFish.NameFish;
 		GameObject original = FishController.Instance.LoadFish(nameFish);
-		GameObject gameObject;
+		GameObject fishObject;
 		if (original != null)
 		{
-			gameObject = (UnityEngine.Object.Instantiate(original) as GameObject);
+			fishObject = UnityEngine.Object.Instantiate(original);
 		}
 		else
 		{
-			gameObject = (UnityEngine.Object.Instantiate(LoadedBundles.GetAsset("Fishes").LoadAsset("Tucunare", typeof(GameObject))) as GameObject);
+			fishObject = (UnityEngine.Object.Instantiate(LoadedBundles.GetAsset("Fishes").LoadAsset("Tucunare", typeof(GameObject))) as GameObject);
 		}
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(Resources.Load("Game Prefabs/FishingLineFinishScreen", typeof(GameObject))) as GameObject;
-		this.fishingLineInstanciateObject = gameObject2;
-		this.basicFish = gameObject.GetComponent<BasicFish>();
+		GameObject fishingLineObject = UnityEngine.Object.Instantiate(Resources.Load("Game Prefabs/FishingLineFinishScreen", typeof(GameObject))) as GameObject;
+		this.fishingLineInstanciateObject = fishingLineObject;
+		this.basicFish = fishObject.GetComponent<BasicFish>();
 		this.basicFish.NameFish = nameFish;
 		this.basicFish.AdjustDataFishAttrezo(parameters.selectedFish.weightCategory);
 		this.basicFish.WidthFish = parameters.selectedFish.WidthFish;
@@ -348,19 +343,19 @@ public class ScriptUIFinishScreen : MonoBehaviour
 			this.basicFish.myTransform.localScale = Utils.getVector3XYZ(2.4f);
 		}
 		this.basicFish.animator.speed = 1f;
-		if (gameObject == null)
+		if (fishObject == null)
 		{
 			Debug.Log("Fish a null" + nameFish);
 		}
-		this.fishInstanciateObject = gameObject;
+		this.fishInstanciateObject = fishObject;
 		int newLayer = LayerMask.NameToLayer("3DGui");
 		this.fishInstanciateObject.layer = newLayer;
 		this.SetLayerRecursively(this.fishInstanciateObject, newLayer);
-		this.basicFish.myTransform.parent = gameObject2.transform.GetChild(0).GetChild(0);
+		this.basicFish.myTransform.parent = fishingLineObject.transform.GetChild(0).GetChild(0);
 		this.basicFish.myTransform.localPosition = Vector3.zero;
 		this.basicFish.myTransform.localRotation = Quaternion.Euler(274.2f, 173.7f, 265f);
-		gameObject2.transform.parent = this.fishCapturedLastSon.transform;
-		gameObject2.transform.localPosition = Vector3.zero;
+		fishingLineObject.transform.parent = this.fishCapturedLastSon.transform;
+		fishingLineObject.transform.localPosition = Vector3.zero;
 		this.fishCapturedParent.SetActive(false);
 	}
 
@@ -390,14 +385,14 @@ public class ScriptUIFinishScreen : MonoBehaviour
 			Singleton<AnalyticsManager>.Instance.TrackMissionEvent(AnalyticsManager.MissionMoment.Failed, "FISHGOAWAY", 0, 0);
 		}
 		Mission selectedMission = Singleton<MissionManager>.Instance.SelectedMission;
-		float num = (float)Mathf.CeilToInt((float)selectedMission.MaxBillReward * this.percentageOnLose);
+		float score = Mathf.CeilToInt(selectedMission.MaxBillReward * this.percentageOnLose);
 		switch (status)
 		{
 		case ScriptUIFinishScreen.FailedStatus.FailedStatusBrokenLine:
 		case ScriptUIFinishScreen.FailedStatus.FailedRolledUp:
 		case ScriptUIFinishScreen.FailedStatus.ZeroTries:
 		case ScriptUIFinishScreen.FailedStatus.FailedStatusFishGoAway:
-			num = 0f;
+			score = 0f;
 			break;
 		}
 		this.fillMissionData();
@@ -405,10 +400,10 @@ public class ScriptUIFinishScreen : MonoBehaviour
 		this.gameObjectLabelUserWeight.text = "-";
 		this.gameObjectLabelUserTime.text = "-";
 		this.gameObjectLabelAmountStars.text = "-";
-		this.gameObjectLabelScore.text = num.ToString();
+		this.gameObjectLabelScore.text = score.ToString();
 		this.fishCapturedParent.SetActive(false);
 		this.gameObjectFishStampLabel.text = Localization.instance.Get("NO FISH");
-		this.reallyFinalScore = (int)num;
+		this.reallyFinalScore = (int)score;
 		this.labelAmountStars.text = "x0";
 	}
 
@@ -416,12 +411,12 @@ public class ScriptUIFinishScreen : MonoBehaviour
 	{
 		Mission selectedMission = Singleton<MissionManager>.Instance.SelectedMission;
 		string weightKgString = Utils.GetWeightKgString(selectedMission.TargetWeight);
-		int num = (int)(selectedMission.MinutesPerMission * 60f);
-		int num2 = Mathf.FloorToInt((float)num / 60f);
-		int num3 = num - num2 * 60;
-		string text = num2.ToString("D2") + ":" + num3.ToString("D2");
+		int missionSeconds = (int)(selectedMission.MinutesPerMission * 60f);
+		int minutes = Mathf.FloorToInt(missionSeconds / 60f);
+		int seconds = missionSeconds - minutes * 60;
+		string missionTime = minutes.ToString("D2") + ":" + seconds.ToString("D2");
 		this.gameObjectLabelMissionWeigth.text = weightKgString;
-		this.gameObjectLabelMissionTime.text = text;
+		this.gameObjectLabelMissionTime.text = missionTime;
 		Debug.Log("fillMissionData ");
 		TweenAlpha.Begin(this.gameobjectButtonRetry, 0f, 0f);
 		TweenAlpha.Begin(this.gameobjectButtonNext, 0f, 0f);
@@ -434,22 +429,20 @@ public class ScriptUIFinishScreen : MonoBehaviour
 		{
 			this.gameobjectButtonRetry.SetActive(false);
 		}
-		TweenAlpha tweenAlpha2 = TweenAlpha.Begin(this.gameobjectButtonNext, 0.5f, 1f);
-		tweenAlpha2.delay = 1.3f;
+		TweenAlpha nextButtonTween = TweenAlpha.Begin(this.gameobjectButtonNext, 0.5f, 1f);
+		nextButtonTween.delay = 1.3f;
 		bool[] starsFromMission = Singleton<MissionManager>.Instance.GetStarsFromMission(Singleton<MissionManager>.Instance.SelectedMission.MissionIndex);
-		int num4 = 0;
-		bool[] array = starsFromMission;
-		for (int i = 0; i < array.Length; i++)
+		int starsCount = 0;
+		for (int i = 0; i < starsFromMission.Length; i++)
 		{
-			bool flag = array[i];
-			if (flag)
+			if (starsFromMission[i])
 			{
-				num4++;
+				starsCount++;
 			}
 		}
 		if (Singleton<SingletonUserData>.Instance.EveryPlay)
 		{
-			EveryPlayController.Instance.SetStars(num4);
+			EveryPlayController.Instance.SetStars(starsCount);
 			this.starWaitingEveryPlay = true;
 		}
 	}
@@ -588,11 +581,11 @@ public class ScriptUIFinishScreen : MonoBehaviour
 			return;
 		}
 		obj.layer = newLayer;
-		foreach (Transform transform in obj.transform)
+		foreach (Transform child in obj.transform)
 		{
-			if (!(null == transform))
+			if (!(null == child))
 			{
-				this.SetLayerRecursively(transform.gameObject, newLayer);
+				this.SetLayerRecursively(child.gameObject, newLayer);
 			}
 		}
 	}
@@ -608,19 +601,19 @@ public class ScriptUIFinishScreen : MonoBehaviour
 	private void AnimationStars()
 	{
 		this.indexParticleSystem = 0;
-		int num = 0;
+		int starIndex = 0;
 		using (List<GameObject>.Enumerator enumerator = this.starsSpritesToAnimate.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
-				GameObject current = enumerator.Current;
-				TweenAlpha tweenAlpha = TweenAlpha.Begin(current, 0.3f, 1f);
-				tweenAlpha.delay = 0.3f + (float)num * 0.2f;
-				TweenScale tweenScale = TweenScale.Begin(current, 0.4f, Vector3.one);
-				tweenScale.delay = 0.2f + (float)num * 0.2f;
-				base.Invoke("AnimationStarSound", 2.6f + (float)num * 0.2f);
-				base.Invoke("animateParticleStars", 3f + (float)num * 0.2f);
-				num++;
+				GameObject star = enumerator.Current;
+				TweenAlpha tweenAlpha = TweenAlpha.Begin(star, 0.3f, 1f);
+				tweenAlpha.delay = 0.3f + starIndex * 0.2f;
+				TweenScale tweenScale = TweenScale.Begin(star, 0.4f, Vector3.one);
+				tweenScale.delay = 0.2f + starIndex * 0.2f;
+				base.Invoke("AnimationStarSound", 2.6f + starIndex * 0.2f);
+				base.Invoke("animateParticleStars", 3f + starIndex * 0.2f);
+				starIndex++;
 			}
 		}
 	}
@@ -662,8 +655,8 @@ public class ScriptUIFinishScreen : MonoBehaviour
 		tweenScale.delay = 1f;
 		if (!this.gameObjectFishStampLabel.text.Equals(Localization.instance.Get("WRONG FISH")) && !this.gameObjectFishStampLabel.text.Equals(Localization.instance.Get("NO FISH")))
 		{
-			TweenAlpha tweenAlpha2 = TweenAlpha.Begin(this.fishAdditionalInfo, 0.3f, 1f);
-			tweenAlpha2.delay = 1.5f;
+			TweenAlpha infoTween = TweenAlpha.Begin(this.fishAdditionalInfo, 0.3f, 1f);
+			infoTween.delay = 1.5f;
 		}
 		Debug.Log("AnimationStampSound ");
 		base.Invoke("AnimationStampSound", 1.54f);
