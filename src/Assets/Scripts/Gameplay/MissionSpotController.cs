@@ -86,7 +86,7 @@ public class MissionSpotController : MonoBehaviour {
 		}
 		Vector3 toPosition = MissionSprite.gameObject.transform.localPosition;
 		toPosition.y = -8;
-		TweenPosition tween = TweenPosition.Begin(MissionSprite.gameObject,0.4f,toPosition) as TweenPosition;
+		TweenPosition tween = TweenPosition.Begin(MissionSprite.gameObject,0.4f,toPosition);
 		tween.method = UITweener.Method.EaseInOut;
 		tween.style = UITweener.Style.PingPong;
 		animationMove = tween;

@@ -659,9 +659,9 @@ public class UIController : MonoBehaviour
     {
         float minWidth = 12f;
         float maxWidth = 160f;
-        float currentBarWidth = (float)minWidth + (float)(maxWidth) * value / 100f;
+        float currentBarWidth = minWidth + maxWidth * value / 100f;
 
-        staminaBarSprite.width = (int)Mathf.FloorToInt(currentBarWidth);
+        staminaBarSprite.width = Mathf.FloorToInt(currentBarWidth);
 
     }
     #endregion

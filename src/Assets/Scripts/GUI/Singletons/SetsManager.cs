@@ -20,7 +20,7 @@ public class SetsManager : Singleton<SetsManager>
 		FishingSets = new List<Sets>();
 		
 		TextAsset asset = (TextAsset)Resources.Load(string.Format("Json/Sets"));
-		IList _list = (IList)JsonReader.Deserialize<System.Collections.IList>(asset.ToString());
+		IList _list = JsonReader.Deserialize<System.Collections.IList>(asset.ToString());
 		
 		foreach (var item in _list) {		 
 			IDictionary _row = (IDictionary)item;	
@@ -33,22 +33,22 @@ public class SetsManager : Singleton<SetsManager>
 			foreach (DictionaryEntry pair in _rod) {	
 				if(pair.Key.Equals("Tension")){
 					for(int i = 0 ; i < ((object[])pair.Value).Length;i++){
-						set.rod.Tension[i] = (float) float.Parse(((object[])pair.Value)[i].ToString());
+						set.rod.Tension[i] = float.Parse(((object[])pair.Value)[i].ToString());
 					}
 				}
 				if(pair.Key.Equals("Strength")){
 					for(int i = 0 ; i < ((object[])pair.Value).Length;i++){
-						set.rod.Strength[i] = (float) float.Parse(((object[])pair.Value)[i].ToString());
+						set.rod.Strength[i] = float.Parse(((object[])pair.Value)[i].ToString());
 					}
 				}
 				if(pair.Key.Equals("Bills")){
 					for(int i = 0 ; i < ((object[])pair.Value).Length;i++){
-						set.rod.Bills[i] = (int) int.Parse(((object[])pair.Value)[i].ToString());
+						set.rod.Bills[i] = int.Parse(((object[])pair.Value)[i].ToString());
 					}
 				}
 				if(pair.Key.Equals("Golds")){
 					for(int i = 0 ; i < ((object[])pair.Value).Length;i++){
-						set.rod.Golds[i] = (int) int.Parse(((object[])pair.Value)[i].ToString());
+						set.rod.Golds[i] = int.Parse(((object[])pair.Value)[i].ToString());
 					}
 				}
 			}
@@ -56,22 +56,22 @@ public class SetsManager : Singleton<SetsManager>
 			foreach (DictionaryEntry pair in _reel) {	
 				if(pair.Key.Equals("Tension")){
 					for(int i = 0 ; i < ((object[])pair.Value).Length;i++){
-						set.reel.Tension[i] = (float) float.Parse(((object[])pair.Value)[i].ToString());
+						set.reel.Tension[i] = float.Parse(((object[])pair.Value)[i].ToString());
 					}
 				}
 				if(pair.Key.Equals("Strength")){
 					for(int i = 0 ; i < ((object[])pair.Value).Length;i++){
-						set.reel.Strength[i] = (float) float.Parse(((object[])pair.Value)[i].ToString());
+						set.reel.Strength[i] = float.Parse(((object[])pair.Value)[i].ToString());
 					}
 				}
 				if(pair.Key.Equals("Bills")){
 					for(int i = 0 ; i < ((object[])pair.Value).Length;i++){
-						set.reel.Bills[i] = (int) int.Parse(((object[])pair.Value)[i].ToString());
+						set.reel.Bills[i] = int.Parse(((object[])pair.Value)[i].ToString());
 					}
 				}
 				if(pair.Key.Equals("Golds")){
 					for(int i = 0 ; i < ((object[])pair.Value).Length;i++){
-						set.reel.Golds[i] = (int) int.Parse(((object[])pair.Value)[i].ToString());
+						set.reel.Golds[i] = int.Parse(((object[])pair.Value)[i].ToString());
 					}
 				}
 			}
@@ -79,17 +79,17 @@ public class SetsManager : Singleton<SetsManager>
 			foreach (DictionaryEntry pair in _fishingline) {	
 				if(pair.Key.Equals("Tension")){
 					for(int i = 0 ; i < ((object[])pair.Value).Length;i++){
-						set.fishingLine.Tension[i] = (float) float.Parse(((object[])pair.Value)[i].ToString());
+						set.fishingLine.Tension[i] = float.Parse(((object[])pair.Value)[i].ToString());
 					}
 				}
 				if(pair.Key.Equals("Bills")){
 					for(int i = 0 ; i < ((object[])pair.Value).Length;i++){
-						set.fishingLine.Bills[i] = (int) int.Parse(((object[])pair.Value)[i].ToString());
+						set.fishingLine.Bills[i] = int.Parse(((object[])pair.Value)[i].ToString());
 					}
 				}
 				if(pair.Key.Equals("Golds")){
 					for(int i = 0 ; i < ((object[])pair.Value).Length;i++){
-						set.fishingLine.Golds[i] = (int) int.Parse(((object[])pair.Value)[i].ToString());
+						set.fishingLine.Golds[i] = int.Parse(((object[])pair.Value)[i].ToString());
 					}
 				}
 			}
@@ -97,17 +97,17 @@ public class SetsManager : Singleton<SetsManager>
 			foreach (DictionaryEntry pair in _rings) {	
 				if(pair.Key.Equals("Strength")){
 					for(int i = 0 ; i < ((object[])pair.Value).Length;i++){
-						set.rings.Strength[i] = (float) float.Parse(((object[])pair.Value)[i].ToString());
+						set.rings.Strength[i] = float.Parse(((object[])pair.Value)[i].ToString());
 					}
 				}
 				if(pair.Key.Equals("Bills")){
 					for(int i = 0 ; i < ((object[])pair.Value).Length;i++){
-						set.rings.Bills[i] = (int) int.Parse(((object[])pair.Value)[i].ToString());
+						set.rings.Bills[i] = int.Parse(((object[])pair.Value)[i].ToString());
 					}
 				}
 				if(pair.Key.Equals("Golds")){
 					for(int i = 0 ; i < ((object[])pair.Value).Length;i++){
-						set.rings.Golds[i] = (int) int.Parse(((object[])pair.Value)[i].ToString());
+						set.rings.Golds[i] = int.Parse(((object[])pair.Value)[i].ToString());
 					}
 				}
 			}
@@ -137,7 +137,7 @@ public class SetsManager : Singleton<SetsManager>
 						readerLevelSets.Close ();
 						sLevelSets = Utils.DecryptString (sLevelSets);
 			
-						IList _list = (IList)JsonReader.Deserialize<System.Collections.IList> (sLevelSets);
+						IList _list = JsonReader.Deserialize<System.Collections.IList> (sLevelSets);
 						levelSet = new LevelSet[_list.Count];
 						int i = 0;
 				foreach (var item in _list) {			
@@ -245,7 +245,7 @@ public class SetsManager : Singleton<SetsManager>
 			int levelRod = SetsManager.Instance.GetLevelRod (SingletonUserData.Instance.currentSetEquipped);
 			int levelReel = SetsManager.Instance.GetLevelReel (SingletonUserData.Instance.currentSetEquipped);
 			int levelFishingLine = SetsManager.Instance.GetLevelFishingLine (SingletonUserData.Instance.currentSetEquipped);
-			float tension = SetsManager.Instance.FishingSets[(int)SingletonUserData.Instance.currentSetEquipped].GetTension(levelRod, levelReel, levelFishingLine);
+			float tension = SetsManager.Instance.FishingSets[SingletonUserData.Instance.currentSetEquipped].GetTension(levelRod, levelReel, levelFishingLine);
 			
 			return tension;
 		}
@@ -255,7 +255,7 @@ public class SetsManager : Singleton<SetsManager>
 			int levelRod = SetsManager.Instance.GetLevelRod (SingletonUserData.Instance.currentSetEquipped);
 			int levelReel = SetsManager.Instance.GetLevelReel (SingletonUserData.Instance.currentSetEquipped);
 			int levelRings = SetsManager.Instance.GetLevelRings (SingletonUserData.Instance.currentSetEquipped);
-			float strength = SetsManager.Instance.FishingSets[(int)SingletonUserData.Instance.currentSetEquipped].GetStrength(levelRod, levelReel, levelRings);
+			float strength = SetsManager.Instance.FishingSets[SingletonUserData.Instance.currentSetEquipped].GetStrength(levelRod, levelReel, levelRings);
 			
 			return strength;
 		}

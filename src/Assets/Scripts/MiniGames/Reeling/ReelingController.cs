@@ -553,7 +553,7 @@ public class ReelingController : AbstractMGController {
 	}
 	private ReelingParameters SetCustomDifficulty(int strength, int tension, int attraction) {
 		
-		float media = (float)(strength + tension ) / 2f;
+		float media = (strength + tension ) / 2f;
 		ReelingParameters difficultyParams = LevelController2.Instance.reelingScreen.Parameters;
 		
 		if ( Singleton<SingletonUserData>.Instance.currentTutorialStep > 20 ) {
