@@ -10,7 +10,7 @@ using UnityEngine.SocialPlatforms.GameCenter;
 
 public class SocialManager : Singleton<SocialManager>
 {
-		bool signedId;
+		bool signedIn;
 		
 		public static string LEADERBOARD_ID = "LEADERBOARD_ID_PLACEHOLDER";
 		public static string FIRST_CATCH = "FIRST_CATCH_ACHIEVEMENT_ID_PLACEHOLDER";
@@ -80,7 +80,7 @@ public class SocialManager : Singleton<SocialManager>
 		public void Authenticate(System.Action<bool> callback = null)
 		{
 				Social.localUser.Authenticate(success => {
-						signedId = success;
+						signedIn = success;
 						if (callback != null) callback(success);
 				});
 		}

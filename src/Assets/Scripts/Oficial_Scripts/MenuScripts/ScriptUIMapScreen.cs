@@ -99,9 +99,9 @@ public class ScriptUIMapScreen : AbstractScreenMenu
 		manageMissionSpots();
 
 		if(Singleton<SingletonUserData>.Instance.starttiming == true){
-		TweenPosition txxx=TweenPosition.Begin(gameObject.transform.Find("PageControl").gameObject, 0.2f, new Vector3 (-3f, 100f, 0f));
-		txxx.method = UITweener.Method.EaseOut;
-		txxx.delay = 0.2f;
+		TweenPosition tween=TweenPosition.Begin(gameObject.transform.Find("PageControl").gameObject, 0.2f, new Vector3 (-3f, 100f, 0f));
+		tween.method = UITweener.Method.EaseOut;
+		tween.delay = 0.2f;
 		}
 	}
 
@@ -140,8 +140,8 @@ public class ScriptUIMapScreen : AbstractScreenMenu
 	void Update(){
 
 		if (showingStars) {
-			var matrix = starsEffectTransform.localRotation;
-			var vector = matrix.eulerAngles;
+			var rotation = starsEffectTransform.localRotation;
+			var vector = rotation.eulerAngles;
 			vector.z = vector.z + Time.deltaTime*speedRotation;
 			starsEffectTransform.localRotation = Quaternion.Euler(vector);
 		}
@@ -365,8 +365,7 @@ public class ScriptUIMapScreen : AbstractScreenMenu
 		TweenScale T2=TweenScale.Begin(starToAnimate, 0.3f, Vector3.one);
 		T2.delay = 0.4f;
 
-		AudioClip ak = Resources.Load("Menu Prefabs/Sounds/First Star Sound") as AudioClip;
-		NGUITools.PlaySound(ak);
+		NGUITools.PlaySound(Resources.Load("Menu Prefabs/Sounds/First Star Sound") as AudioClip);
 
 	}
 	
@@ -442,8 +441,7 @@ public class ScriptUIMapScreen : AbstractScreenMenu
 		}else if(buttonName.Contains("warning")){  //warning-0 ... warning-1 ... warning-2
 			string[] args = buttonName.Split('-');
 			int warningClicked = int.Parse (args[1]);
-			int warningIndex=warningClicked;
-			controllerMission.ShowBubbleWarning(warningIndex);
+			controllerMission.ShowBubbleWarning(warningClicked);
 		}else if(buttonName == "dismissBubble"){
 			controllerMission.dismissBubble();
 		}else if(buttonName == "goUpgrade"){
@@ -710,19 +708,19 @@ public class ScriptUIMapScreen : AbstractScreenMenu
 
 		bool canYouShowIt=false;
 
-		int tmp=0;
-		foreach (PictorialFishInfo tmpItem in PictorialController.Instance.PictorialFishesInfo) {
-			if(tmpItem == null){
+		int fishIndex=0;
+		foreach (PictorialFishInfo fishInfo in PictorialController.Instance.PictorialFishesInfo) {
+			if(fishInfo == null){
 				return;
 			}
 
-			canYouShowIt= !tmpItem.isShow && tmpItem.FishedTimes > 0;
+			canYouShowIt= !fishInfo.isShow && fishInfo.FishedTimes > 0;
 
 		
-			tmp ++;
+			fishIndex ++;
 
 
-			if(canYouShowIt && !tmpItem.isShow){
+			if(canYouShowIt && !fishInfo.isShow){
 				break;
 			}
 		}
