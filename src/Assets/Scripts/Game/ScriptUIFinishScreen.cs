@@ -282,7 +282,7 @@ public class ScriptUIFinishScreen : MonoBehaviour
 		}
 		else
 		{
-			score = (float)((double)selectedMission.MaxBillReward * this.percentageOnLose);
+			score = selectedMission.MaxBillReward * this.percentageOnLose;
 			this.reallyFinalScore = Mathf.CeilToInt(score);
 			this.gameObjectLabelScore.text = this.reallyFinalScore.ToString();
 			this.gameObjectLabelBillsFishSpecie.text = "-";

@@ -16,7 +16,7 @@ public class ModuleItem
 	{
 		if (instance != null || prefab == null)
 			return;
-		instance = (GameObject)UnityEngine.Object.Instantiate(prefab, slot.position, slot.rotation);
+		instance = UnityEngine.Object.Instantiate(prefab, slot.position, slot.rotation);
 		instance.transform.parent = slot;
 	}
 
