@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 7: the game scene, casting, the bird view and the sonar, the pause menu and the mission clock.
+// The game scene, casting, the bird view and the sonar, the pause menu and the mission clock.
 public class CastingTests : RoundTest
 {
     [Fact]

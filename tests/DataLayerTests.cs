@@ -2,7 +2,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Issue 2: missions, lures, rod sets and the player's profile, through their singletons as the game uses them.
+// Missions, lures, rod sets and the player's profile, through their singletons as the game uses them.
 public class DataLayerTests : GameTest
 {
     static LuresManager Lures { get { return Singleton<LuresManager>.Instance; } }

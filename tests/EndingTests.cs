@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using Xunit;
 
-// Issue 10: the ending and the finish screen.
+// The ending and the finish screen.
 public class EndingTests : RoundTest
 {
     ScriptUIFinishScreen Finish { get { return UIController.Instance.finishScreenManager; } }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: rules of the game's classes that run without a scene.
+// Rules of the game's classes that run without a scene.
 public class GameClassesTests : GameTest
 {
     [Fact]

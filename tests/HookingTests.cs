@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 8: calling the fish, the attack, the bite, the tries and the rolled-up line.
+// Calling the fish, the attack, the bite, the tries and the rolled-up line.
 public class HookingTests : RoundTest
 {
     HookingParameters Hooking { get { return Level.hookingScreen.Parameters; } }

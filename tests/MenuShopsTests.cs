@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-// Issue 6: the menu's shops and screens, played through the start's commands.
+// The menu's shops and screens, played through the start's commands.
 public class MenuShopsTests : MenuTest
 {
     static LuresManager Lures { get { return Singleton<LuresManager>.Instance; } }

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Issue 5: the menu scene's jobs, played through the start's commands.
+// The menu scene's jobs, played through the start's commands.
 public class MenuTests : MenuTest
 {
     [Fact]

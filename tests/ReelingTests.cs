@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-// Issue 9: tension, stamina and distance; the broken line and the video offer; the catch or the escape.
+// Tension, stamina and distance; the broken line and the video offer; the catch or the escape.
 public class ReelingTests : RoundTest
 {
     ReelingParameters Reeling { get { return Level.reelingScreen.Parameters; } }
