@@ -50,7 +50,7 @@ namespace Host
             GameObject scenery = Kit.Make("Scenery");
             Hook(scenery);
             GameObject water = Kit.Make("WaterPlane", scenery);
-            water.layer = 4;
+            water.layer = Layers.Water;
             BoxCollider waterBox = water.AddComponent<BoxCollider>();
             waterBox.isTrigger = true;
             waterBox.center = new Vector3(0f, -100f, 0f);

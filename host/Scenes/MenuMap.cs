@@ -24,7 +24,7 @@ namespace Host
             map.missionSpotController = new MissionSpotController[6];
             for (int page = 0; page < 2; page++)
             {
-                GameObject region = Kit.Make(page == 0 ? "GreatLakes" : "Amazon", maps).At(568 * page, 0);
+                GameObject region = Kit.Make(page == 0 ? "GreatLakes" : "Amazon", maps).At(map.scrollViewSizeEachElements * page, 0);
                 region.AddComponent<UISprite>();
                 for (int zone = 1; zone <= 3; zone++)
                 {

@@ -81,8 +81,8 @@ namespace Host
             manager.labelFreeMoney = Kit.Label("Bills", bar, "0");
             manager.labelPremiumMoney = Kit.Label("Gold", bar, "0");
             manager.levelLabel = Kit.Label("Stars", bar, "0");
-            manager.lifeIndicatorArray = new GameObject[10];
-            for (int i = 0; i < 10; i++) manager.lifeIndicatorArray[i] = Kit.Label("Life" + (i + 1), bar, "♥").gameObject;
+            manager.lifeIndicatorArray = new GameObject[SingletonUserData.MAXLIVES];
+            for (int i = 0; i < SingletonUserData.MAXLIVES; i++) manager.lifeIndicatorArray[i] = Kit.Label("Life" + (i + 1), bar, "♥").gameObject;
             manager.timerGameobject = Kit.Make("LivesTimer", bar);
             manager.timerGameobjectLabel = Kit.Label("NextLifeIn", manager.timerGameobject);
             manager.componentAlert = Alert(bar);
