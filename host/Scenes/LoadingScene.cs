@@ -8,10 +8,10 @@ namespace Host
         public static void Build()
         {
             Kit.Make<LoadingController>("LoadingController");
-            GameObject uiCamera = Kit.Make("UI Root");
-            Kit.Make<Camera>("Camera", uiCamera).orthographic = true;
-            Kit.Label("LoadingLabel", uiCamera, "Loading");
-            Kit.Button("startGame", uiCamera, ClickEventReceiver.Events.None, "loading");
+            GameObject root = Kit.Make("UI Root");
+            Kit.Make<Camera>("Camera", root).orthographic = true;
+            Kit.Label("LoadingLabel", root, "Loading");
+            Kit.Button("startGame", root, ClickEventReceiver.Events.None, "loading");
         }
     }
 }
