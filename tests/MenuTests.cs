@@ -131,6 +131,12 @@ public class MenuTests : MenuTest
     [Fact]
     public void TheDailyRewardIsOfferedOnceADayAndTheStarMilestoneGivesGold()
     {
+        // A new player's first quit records the day.
+        Assert.Null(User.lastDailyRewardDate);
+        ToMap();
+        Restart();
+        Assert.Equal(DateTime.Now.ToString("dd-MM-yyyy"), User.lastDailyRewardDate);
+
         User.currentTutorialStep = 200;
         User.lastDailyRewardDate = DateTime.Now.AddDays(-1).ToString("dd-MM-yyyy");
         User.lastDailyRewardIndex = 0;

@@ -27,13 +27,13 @@ public abstract class GameTest : IDisposable
     {
         Host.Game.Start(DataPath, "Tester");
         EngineHost.LogSink = Log.Add;
-        // A new start of the program: every Singleton<T> forgets its instance and its quitting flag.
+        // A new start of the program: every Singleton<T> forgets its instance and its quitting flags.
         foreach (Type type in typeof(MissionManager).Assembly.GetTypes())
         {
             Type b = type.BaseType;
             if (b == null || !b.IsGenericType || b.GetGenericTypeDefinition() != typeof(Singleton<>) || b.ContainsGenericParameters) continue;
             foreach (FieldInfo f in b.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
-                if (f.Name == "_instance" || f.Name == "applicationIsQuitting") f.SetValue(null, f.FieldType == typeof(bool) ? (object)false : null);
+                if (f.Name == "_instance" || f.Name == "applicationIsQuitting" || f.Name == "applicationQuits") f.SetValue(null, f.FieldType == typeof(bool) ? (object)false : null);
         }
     }
 

@@ -6,6 +6,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 
 	private static T _instance;
 	private static bool applicationIsQuitting = false;
+	private static bool applicationQuits = false;
 	
 	public static T Instance {
 		get {
@@ -43,8 +44,16 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 	/// So, this was made to be sure we're not creating that buggy ghost object.
 	/// A Singleton destroyed before the application quits (a scene's own, or a duplicate)
 	///   lets Instance find or create another.
+	/// Unity sends OnApplicationQuit to every object before it destroys any,
+	///   so each of them can still read Instance.
 	/// </summary>
 	public void OnApplicationQuit () {
-		applicationIsQuitting = true;
+		applicationQuits = true;
+	}
+
+	public void OnDestroy () {
+		if (applicationQuits) {
+			applicationIsQuitting = true;
+		}
 	}
 }
